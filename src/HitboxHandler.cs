@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class HitboxHandler : MonoBehaviour
+{
+    /// <summary>
+    /// Object this hitbox belongs to.
+    /// </summary>
+    public GameObject parentID;
+}

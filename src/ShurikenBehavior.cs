@@ -1,0 +1,96 @@
+using UnityEngine;
+
+/// <summary>
+/// Shuriken /ArrowProjectile behavior. Also defines collision with Static Objects(Walls,props) and Enemies(Their hitboxes).
+/// </summary>
+public class ShurikenBehavior : ProjectileBehavior
+{
+    public float SpeedMagnitude;
+    public bool enemy;
+    public int height;
+    public int width;
+
+    void Start () 
+    {
+	    
+	}
+	
+	// Update is called once per frame
+	void FixedUpdate ()
+    {
+        FlyForward();
+
+        timeOutTimer += Time.deltaTime;
+	    if(timeOutTimer>=timeOutDuration)
+	        Destroy(gameObject);
+	}
+
+    private void FlyForward()
+    {
+        RaycastHit2D[] hit = Physics2D.BoxCastAll((Vector2)gameObject.transform.position, new Vector2(width, 1), 0,                                           //<-- using brid(box)cast specify size of collider as first(width of area we want to project onto) and third is the angle. 
+                                               (Vector2)gameObject.transform.up,                                             // the angle is the direction of projection
+                                               SpeedMagnitude+height);
+        
+        foreach (RaycastHit2D a in hit)
+        {
+            if (!enemy)
+            {
+                // wall
+                if (a.collider.gameObject.tag.Equals("Neutral"))
+                {
+                    Destroy(gameObject);
+                }
+                // Enemy
+                else if (a.collider.gameObject.tag.Equals("Enemy"))
+                {
+                    // get hitbox
+                    var other = a.collider.gameObject.GetComponent<EnemyHitbox>();
+                    if (other != null){
+                        // get BaseEnemy
+                        var b = other.parent;
+                        // Shuriken is destroyed after the first enemy hit. The parent is not
+                        // null-checked here, unlike in ArrowBehavior.
+                        b.gameObject.SendMessage("ProjectileCollision", this);
+
+                        Destroy(gameObject);
+
+                    }
+                }
+            }else
+            {
+                if (a.collider.gameObject.CompareTag("Player"))
+                {
+                    // get hitbox
+                    var other = a.collider.gameObject.GetComponent<PlayerHitboxHandler>();
+
+
+                    // Receiver collision direction check
+                    Vector2 direction = (gameObject.transform.position - a.collider.gameObject.transform.position).normalized;
+
+                    if (direction.x < -.71f)
+                    {
+                        other.parent.OnEnemyProjectileCollisionEnterWest(this);
+                    }
+                    else if (direction.x > .71f)
+                    {
+                        other.parent.OnEnemyProjectileCollisionEnterEast(this);
+                    }
+                    else if (direction.y < -.71f)
+                    {
+                        // Unlike ArrowBehavior, negative y calls North and positive y calls South.
+                        other.parent.OnEnemyProjectileCollisionEnterNorth(this);
+                    }
+                    else if (direction.y > .71f)
+                    {
+                        other.parent.OnEnemyProjectileCollisionEnterSouth(this);
+                    }
+
+                } else if (a.collider.gameObject.tag.Equals("Neutral"))
+                {
+                    Destroy(gameObject);
+                }
+            }
+        }
+        transform.position += transform.up * SpeedMagnitude;
+    }
+}
