@@ -79,10 +79,6 @@ public class BaseEnemy : Entity {
     protected bool dying;
     protected bool surprised;
     protected int bleedCount;
-    /// <summary>
-    /// Steps since ChangeSpriteLayer; the sprite goes back to the Entity layer once this reaches 3.
-    /// </summary>
-    protected int spriteChangeDelayTimer;
 
     /// <summary>
     /// Not read in this class; subclasses may fill these lists.
@@ -192,11 +188,6 @@ public class BaseEnemy : Entity {
             else { mySpriteRenderer.sortingOrder = 1; mySpriteRenderer.sortingLayerName = "Entity"; };
         }; 
     }
-
-    /// <summary>
-    /// Resets the delay timer, so the chosen layer holds for only a few steps unless it is Entity.
-    /// </summary>
-    public void ChangeSpriteLayer(string spriteLayer, int spriteOrder) { mySpriteRenderer.sortingLayerName = spriteLayer; mySpriteRenderer.sortingOrder = spriteOrder; spriteChangeDelayTimer = 0; }
 
     //attackCooldown: Simple method to decrement attack cool down every logic step.
     protected void AttackCooldown()

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Assets.MelsalioAssets.Scripts.Data;
+using Assets.YomiAssets.Scripts.Data;
 
 //The Big Boss LOL
 public class BigBoss : BaseEnemy {

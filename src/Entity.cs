@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Assets.MelsalioAssets.Scripts.Data;
+using Assets.YomiAssets.Scripts.Data;
 
 //Base class for all moving, damageable entities
 public class Entity : Util {
@@ -83,6 +84,11 @@ public class Entity : Util {
     protected static DataInfoHolder dataCollector;
 
     public bool prevPaused;
+
+    /// <summary>
+    /// Steps since ChangeSpriteLayer; the sprite goes back to the Entity layer once this reaches 3.
+    /// </summary>
+    protected int spriteChangeDelayTimer;
 
 
     void Start () {
@@ -196,6 +202,11 @@ public class Entity : Util {
         }
         return direction;
 	}
+
+    /// <summary>
+    /// Resets the delay timer, so the chosen layer holds for only a few steps unless it is Entity.
+    /// </summary>
+    public void ChangeSpriteLayer(string spriteLayer, int spriteOrder) { mySpriteRenderer.sortingLayerName = spriteLayer; mySpriteRenderer.sortingOrder = spriteOrder; spriteChangeDelayTimer = 0; }
 
     public void addStatus(string statusName){
 		// Duplicates are allowed; Remove drops one copy at a time.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Yomi.Managers;
 
 /// <summary>
 /// Drives the warrior from FixedUpdate, so every timer below counts physics steps, not frames or

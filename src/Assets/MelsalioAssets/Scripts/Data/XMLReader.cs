@@ -2,6 +2,7 @@ using System.Xml;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
+using Assets.YomiAssets.Scripts.Data;
 
 namespace Assets.MelsalioAssets.Scripts.Data {
 /// <summary>
