@@ -14,15 +14,14 @@ public class MouseControl : MonoBehaviour
     void Update()
     {
         // Hover and click are found by a 2D point test under the mouse, not by Unity's mouse
-        // events, so colliders need the "MenuButton" tag and a SelectionIcon.
+        // events, so colliders need the "MenuButton" tag and an OnMouseOver/OnMouseDown handler.
         Vector3 mousePos = this.camera.ScreenToWorldPoint(Input.mousePosition);
         Collider2D[] objectsUnderMouse = Physics2D.OverlapPointAll(new Vector2(mousePos.x, mousePos.y));
         foreach (Collider2D c in objectsUnderMouse)
         {
             if (c.gameObject.tag.Equals("MenuButton"))
             {
-                SelectionIcon s = c.gameObject.GetComponent<SelectionIcon>();
-                s.OnMouseOver();
+                c.gameObject.SendMessage("OnMouseOver");
             }
         }
         // Every tagged collider under the cursor receives the click, not just the topmost.
@@ -34,8 +33,7 @@ public class MouseControl : MonoBehaviour
             {
                 if (c.gameObject.tag.Equals("MenuButton"))
                 {
-                    SelectionIcon s = c.gameObject.GetComponent<SelectionIcon>();
-                    s.OnMouseDown();
+                    c.gameObject.SendMessage("OnMouseDown");
                 }
             }
         }
