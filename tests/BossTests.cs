@@ -150,6 +150,7 @@ public class BossTests : GameTest
         Assert.NotNull(StepUntil(() => boss.attacking ? boss : null));
         Assert.Equal(boss.meleeDist, boss.hitRange);
 
+        // The sprite stops reporting the attack: the slam frame must not count on.
         boss.animScript.Attack(false);
         int counted = boss.slamframetimer;
         Host.Step(120);
@@ -191,7 +192,7 @@ public class BossTests : GameTest
         Host.RegisterScene(0, () => new GameObject("Title"));
         Host.Step(30);
         Assert.Contains(Host.GuiCalls, c => c.text == "PlayerHeart");
-        boss.health = 1;
+        boss.health = 1; // worn down; the warrior's sword gives the last hit
         Host.Hold("1");
 
         var sounds = new List<string>();
