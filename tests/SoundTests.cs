@@ -5,7 +5,7 @@ using Xunit;
 public class SoundTests : GameTest
 {
     /// <summary>The "Sound" object with two music groups and two effects, one of them pitch-varied.</summary>
-    static Sound MakeSound(int effectSources)
+    internal static Sound MakeSound(int effectSources)
     {
         var sound = Make("Sound", Vector3.zero).AddComponent<Sound>();
         sound.bgmClips.AddRange(new[] { new AudioClip("title", 60), new AudioClip("dungeon", 60) });
@@ -21,7 +21,7 @@ public class SoundTests : GameTest
         return sound;
     }
 
-    static GameObject Listener()
+    internal static GameObject Listener()
     {
         var camera = Make("Main Camera", Vector3.zero);
         camera.AddComponent<AudioListener>();

@@ -70,6 +70,7 @@ namespace UnityEngine
             Physics2D.Clear();
             GUI.calls.Clear();
             pendingLevel = null;
+            Application.loadedLevel = 0;
             Time.time = 0;
             Time.frameCount = 0;
             Time.timeScale = 1;
