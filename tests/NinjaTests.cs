@@ -4,7 +4,7 @@ using Xunit;
 
 public class NinjaTests : GameTest
 {
-    /// <summary>The sound manager, a main camera with its fade card and pause menu, and a ninja
+    /// <summary>The sound manager, a main camera with its pause menu, and a ninja
     /// at (0, 0) with its sprite, hitbox, sword, shuriken emitter, bars and prefabs.</summary>
     internal static NinjaController Scene(System.Action more = null)
     {
@@ -25,7 +25,6 @@ public class NinjaTests : GameTest
             var pause = cam.AddComponent<PauseScript>();
             pause.pause_bg = new Texture2D(400, 300) { name = "pause_bg" };
             pause.continue1 = pause.controls1 = pause.quit1 = new Texture2D(200, 50);
-            Make("FadeCard", Vector3.zero, cam.transform).AddComponent<SpriteRenderer>().color = new Color(0, 0, 0, 0);
             var menu = Make("SlotMenu", Vector3.zero);
             var icon = Make("Slot", Vector3.zero, menu.transform);
             icon.AddComponent<Animator>();
@@ -93,19 +92,21 @@ public class NinjaTests : GameTest
         sprite.AddComponent<Animator>();
         knight.animScript = sprite.AddComponent<EntitySpriteControlBehavior>();
         var hitbox = Make("Hitbox", position, go.transform, "Enemy");
+        // The hitbox stands in for the four side colliders that an attack retags.
         knight.NeutralColliderNorth = knight.NeutralColliderSouth = knight.NeutralColliderEast = knight.NeutralColliderWest = Box(hitbox, 20, 20);
         hitbox.AddComponent<EnemyHitbox>().parent = knight;
         return knight;
     }
 
     /// <summary>Width of the ninja's skill bar at the given row (0 swipe, 1 shroud, 2 shuriken), 0 when not drawn.</summary>
-    internal static float Bar(int row)
+    static float Bar(int row)
     {
         var box = Host.GuiCalls.FirstOrDefault(c => c.kind == "Box" && c.rect.y == 44 + 20 * row);
         return box == null ? 0 : box.rect.width;
     }
 
-    static void Press(string key, int frames = 1)
+    /// <summary>Holds a key for some frames, then lets it go for one.</summary>
+    internal static void Press(string key, int frames = 1)
     {
         Host.Hold(key);
         Host.Step(frames);
@@ -184,8 +185,41 @@ public class NinjaTests : GameTest
         Host.Release("k");
         Host.Release("d");
         Host.Step(8);
+        // Walking is blocked by the knight it starts against; the dash's steps of 4 pass it and stop
+        // where the next one would touch the wall.
         Assert.Equal(28, ninja.transform.position.x);
         Assert.Equal(3, knight.health);
+    }
+
+    [Fact]
+    public void DirectionKeyCancelsTheSwipeWithoutEmptyingItsBar()
+    {
+        var ninja = Scene();
+        Host.Step();
+        Press("j");
+        Host.Step(7);
+        Assert.True(ninja.SwordHurtBox.activeSelf);
+        Press("a", 2);
+        Assert.False(ninja.SwordHurtBox.activeSelf);
+        Assert.Equal(245, Bar(0));
+        Assert.True(ninja.transform.position.x < 0);
+        // The next swipe needs no refill.
+        Press("j");
+        Host.Step(7);
+        Assert.True(ninja.SwordHurtBox.activeSelf);
+    }
+
+    [Fact]
+    public void ShurikenFliesTheWayTheNinjaFacesAndHurtsTheEnemyItMeets()
+    {
+        BasicKnight knight = null;
+        var ninja = Scene(() => knight = Knight(new Vector3(-60, 0, 0)));
+        Host.Step();
+        Press("a");
+        Press("l");
+        Host.Step(10);
+        Assert.Equal(2, knight.health);
+        Assert.Equal(0, Count("Shuriken(Clone)"));
     }
 
     [Fact]
@@ -204,7 +238,7 @@ public class NinjaTests : GameTest
         });
         var archer = Make("Archer", new Vector3(0, 100, 0));
         Host.Step();
-        // Fired as the Archer fires: down at the ninja, crediting the archer.
+        // Fired as the Archer fires: from its emitter at the ninja, with firedFrom set to the archer.
         var first = (ArrowBehavior)Object.Instantiate(arrow, new Vector3(0, 60, 0), Quaternion.AngleAxis(180, Vector3.forward));
         first.firedFrom = archer;
         Host.Step(15);

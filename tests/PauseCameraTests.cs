@@ -11,14 +11,6 @@ public class PauseCameraTests : GameTest
         Host.Step();
     }
 
-    static void Tap(string key, int frames = 1)
-    {
-        Host.Hold(key);
-        Host.Step(frames);
-        Host.Release(key);
-        Host.Step();
-    }
-
     static bool MenuShown() { return Host.GuiCalls.Any(c => c.kind == "Texture" && c.text == "pause_bg"); }
 
     [Fact]
@@ -37,7 +29,7 @@ public class PauseCameraTests : GameTest
         Host.Step(3);
         Assert.True(knight.transform.position.y < 200);
 
-        Tap("escape");
+        NinjaTests.Press("escape");
         Assert.True(MenuShown());
         Vector3 knightAt = knight.transform.position;
         Host.Hold("d");
@@ -55,7 +47,7 @@ public class PauseCameraTests : GameTest
         Assert.True(ninjaAnimator.enabled && knightAnimator.enabled);
 
         // The next Escape pauses again, and Quit leaves for the title scene.
-        Tap("escape");
+        NinjaTests.Press("escape");
         Assert.True(MenuShown());
         Click(2);
         Assert.Equal(0, Application.loadedLevel);
@@ -87,20 +79,20 @@ public class PauseCameraTests : GameTest
         Host.Step();
 
         // X starts unlocked and Y locked.
-        Tap("d", 10);
+        NinjaTests.Press("d", 10);
         Assert.Equal(new Vector3(50, 0, -10), camera.position);
-        Tap("w", 10);
+        NinjaTests.Press("w", 10);
         Assert.Equal(0, camera.position.y);
 
         // The north sensor unlocks Y, until the camera's corner meets the border.
-        Tap("w", 10);
+        NinjaTests.Press("w", 10);
         Assert.Equal(100, camera.position.y);
-        Tap("w", 30);
+        NinjaTests.Press("w", 30);
         Assert.Equal(250, ninja.transform.position.y);
         Assert.Equal(115, camera.position.y);
 
         // Back down, the south sensor unlocks it again.
-        Tap("s", 40);
+        NinjaTests.Press("s", 40);
         Assert.Equal(new Vector3(50, 50, -10), camera.position);
     }
 }
