@@ -101,7 +101,8 @@ namespace UnityEngine
         {
             foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
             {
-                Type t = a.GetType(className);
+                // Unity takes the bare class name, engine classes included ("AudioSource").
+                Type t = a.GetType(className) ?? a.GetType("UnityEngine." + className);
                 if (t != null && typeof(Component).IsAssignableFrom(t)) return AddComponent(t);
             }
             return null;
