@@ -3,6 +3,7 @@
 // unit is one screen pixel; a room is one screen, 1024 by 768, rooms 64 apart along x.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 static class Scenes
@@ -36,14 +37,9 @@ static class Scenes
         cam.AddComponent<FrameRateManager>().frameRate = 50;
         var menu = new GameObject("MainMenu").AddComponent<MainMenuGUI>();
         menu.FadeOut = FadeCard(cam);
-        menu.bg = Tex("title_bg", 512, 256);
-        menu.controlsBG = Tex("controls_bg", 800, 500);
-        menu.play = Tex("play"); menu.play1 = Tex("play_hover");
-        menu.controls = Tex("controls"); menu.controls1 = Tex("controls_hover");
-        menu.credits = Tex("credits"); menu.credits1 = Tex("credits_hover");
-        menu.back = Tex("back"); menu.back1 = Tex("back_hover");
-        menu.soundTexture = Tex("sound"); menu.soundTexture1 = Tex("sound_hover");
-        menu.Soundbar = Tex("soundbar");
+        menu.bg = Tex("bg", 512, 256);
+        menu.controlsBG = Tex("controlsBG", 800, 500);
+        Art(menu);
         menu.myGUISKIN = new GUISkin { name = "MenuSkin" };
         menu.slideshow = new Texture[] { Tex("slide1", 1024, 768), Tex("slide2", 1024, 768), Tex("slide3", 1024, 768) };
         GameObject roll = Obj("CreditsRoll", 0, 0);
@@ -68,16 +64,13 @@ static class Scenes
         cam.AddComponent<SavePointManager>().defaultStartingPoint = "Blacksmith";
         var pause = cam.AddComponent<PauseScript>();
         pause.pause_bg = Tex("pause_bg", 400, 300);
-        pause.continue1 = Tex("continue", 200, 50); pause.continue2 = Tex("continue_hover", 200, 50);
-        pause.controls1 = Tex("controls", 200, 50); pause.controls2 = Tex("controls_hover", 200, 50);
-        pause.quit1 = Tex("quit", 200, 50); pause.quit2 = Tex("quit_hover", 200, 50);
-        pause.controlsBG = Tex("controls_bg", 800, 500);
-        pause.back = Tex("back"); pause.back1 = Tex("back_hover");
+        pause.controlsBG = Tex("controlsBG", 800, 500);
+        Art(pause, 200, 50);
         cam.AddComponent<MouseControl>();
         foreach (string c in new[] { "NW", "NE", "SW", "SE" })
             Box(Obj("CameraSensor" + c, c[1] == 'W' ? -512 : 512, 2000 + (c[0] == 'N' ? 384 : -384), cam.transform, "Camera"), 2, 2);
         main.SaveIcon = Obj("SaveIcon", 0, 0, cam.transform);
-        main.SaveIcon.AddComponent<GUITexture>().texture = Tex("save_icon");
+        main.SaveIcon.AddComponent<GUITexture>().texture = Tex("SaveIcon");
         main.SaveIcon.SetActive(false);
 
         // Prefabs shared by the players and enemies.
@@ -147,14 +140,14 @@ static class Scenes
 
         GameObject debug = Obj("DebugData", 0, 0);
         var data = debug.AddComponent<DebugData>();
-        data.WeaponPref = Text("WeaponPref", debug); data.WeaponVal = Text("WeaponVal", debug);
-        data.GamePlanPref = Text("GamePlanPref", debug); data.GamePlanVal = Text("GamePlanVal", debug);
-        data.DeathTrackingPref = Text("DeathTrackingPref", debug); data.DeathTrackingVal = Text("DeathTrackingVal", debug);
-        data.SkilledDefensePref = Text("SkilledDefensePref", debug); data.SkilledDefenseVal = Text("SkilledDefenseVal", debug);
-        data.AccuracyPref = Text("AccuracyPref", debug); data.AccuracyVal = Text("AccuracyVal", debug);
-        data.DamageRPref = Text("DamageRPref", debug); data.DamageRVal = Text("DamageRVal", debug);
-        data.Y = Text("Y", debug, "Y"); data.O = Text("O", debug, "O"); data.M = Text("M", debug, "M"); data.I = Text("I", debug, "I");
-        foreach (GUIText letter in new[] { data.Y, data.O, data.M, data.I }) letter.gameObject.SetActive(false);
+        // A text for each field; the letters Y, O, M, I show their letter and start switched off.
+        foreach (FieldInfo f in typeof(DebugData).GetFields())
+        {
+            if (f.FieldType != typeof(GUIText)) continue;
+            GUIText t = Text(f.Name, debug, f.Name.Length == 1 ? f.Name : "");
+            f.SetValue(data, t);
+            t.gameObject.SetActive(f.Name.Length > 1);
+        }
         Obj("SaveLoadScene", 0, 0).AddComponent<SaveLoadScene>();
         GameObject placeholder = Obj("PauseScreen", 0, 0);
         Sprite(placeholder).enabled = false;
@@ -239,10 +232,7 @@ static class Scenes
         Sprite(arrow);
         w.Arrow = Arrow(arrow, false, 10);
         Host.MakePrefab(arrow);
-        var gui = go.AddComponent<WarriorRefresh>();
-        gui.wc = w;
-        gui.barTexture = Tex("bar", 256, 12);
-        gui.swordIcon = Tex("sword_icon", 96, 96); gui.shieldIcon = Tex("shield_icon", 96, 96); gui.arrowIcon = Tex("arrow_icon", 96, 96);
+        Art(go.AddComponent<WarriorRefresh>(), 96, 96).wc = w;
         go.SetActive(false);
         return w;
     }
@@ -263,10 +253,7 @@ static class Scenes
         s.SpeedMagnitude = 12; s.height = 8; s.width = 8; s.timeOutDuration = 1.5f; s.damage = -1; s.causesBleeding = true;
         Host.MakePrefab(star);
         n.Shuriken = s;
-        var gui = go.AddComponent<NinjaRefresh>();
-        gui.nc = n;
-        gui.barTexture = Tex("bar", 256, 12);
-        gui.swordIcon = Tex("blade_icon", 96, 96); gui.shieldIcon = Tex("shadow_icon", 96, 96); gui.arrowIcon = Tex("shuriken_icon", 96, 96);
+        Art(go.AddComponent<NinjaRefresh>(), 96, 96).nc = n;
         go.SetActive(false);
         return n;
     }
@@ -287,14 +274,8 @@ static class Scenes
         handler.parent = p;
         handler.parentID = go;
         Box(Obj(name + "CameraBox", 0, 0, go.transform, "PlayerCamera"), 20, 20);
-        var bar = go.AddComponent<PlayerHealth>();
-        bar.pc = p;
-        bar.symbolTexture = Tex(name.ToLowerInvariant() + "_face");
-        bar.healthBarTexture = Tex("health_bar", 256, 32);
-        var keys = go.AddComponent<Pickups>();
-        keys.playerController = p;
-        keys.bossKeyTexture = Tex("boss_key");
-        keys.regKeyTexture = Tex("key");
+        Art(go.AddComponent<PlayerHealth>(), 256, 32).pc = p;
+        Art(go.AddComponent<Pickups>(), 64, 64).playerController = p;
     }
 
     static GameObject Weapon(GameObject owner, string name)
@@ -409,10 +390,7 @@ static class Scenes
         boss.DefeatAnimation = defeat;
         boss.DefeatedText = Text("DefeatedText", null, "The guardian of the earth has fallen");
         boss.DefeatedText.gameObject.SetActive(false);
-        var bar = boss.gameObject.AddComponent<BossHealth>();
-        bar.pc = boss;
-        bar.symbolTexture = Tex("boss_face");
-        bar.healthBarTexture = Tex("boss_bar", 256, 32);
+        Art(boss.gameObject.AddComponent<BossHealth>(), 256, 32).pc = boss;
         GameObject alert = Obj("AlertBox3", x, 0);
         Box(alert, 980, 720);
         alert.AddComponent<EnemyAlertBox>().parentEntityList = new BaseEnemy[] { boss };
@@ -523,6 +501,14 @@ static class Scenes
     static Texture2D Tex(string name, int w = 256, int h = 64)
     {
         return new Texture2D(w, h) { name = name };
+    }
+
+    // Every texture field still empty gets a blank placeholder named after the field.
+    static T Art<T>(T c, int w = 256, int h = 64) where T : Component
+    {
+        foreach (FieldInfo f in typeof(T).GetFields())
+            if (typeof(Texture).IsAssignableFrom(f.FieldType) && f.GetValue(c) == null) f.SetValue(c, Tex(f.Name, w, h));
+        return c;
     }
 
     static SpriteRenderer Sprite(GameObject go, float alpha = 1)

@@ -167,7 +167,8 @@ namespace UnityEngine
             sounds.Clear();
 
             foreach (MonoBehaviour m in Running().ToArray())
-                if (!m.started)
+                // An earlier Start may have switched this script's object off (TileData.Start).
+                if (!m.started && m.enabled && !m.destroyed && m.gameObject.activeInHierarchy)
                 {
                     m.started = true;
                     Invoke(m, "Start", new object[0]);
