@@ -88,9 +88,12 @@ static class Program
                 Show(rest);
                 break;
             case "send":
-                GameObject to = GameObject.Find(w[1]);
-                if (to == null) { Console.WriteLine("no active object " + w[1]); return; }
-                if (w.Length > 3) to.SendMessage(w[2], Arg(w[3])); else to.SendMessage(w[2]);
+                // The longest leading words that name an active object ("Main Camera"), then METHOD [ARG].
+                int n = w.Length - 1;
+                while (n > 1 && GameObject.Find(string.Join(" ", w, 1, n - 1)) == null) n--;
+                GameObject to = GameObject.Find(string.Join(" ", w, 1, n - 1));
+                if (to == null || n >= w.Length) { Console.WriteLine("no active object in: " + rest); return; }
+                if (n + 1 < w.Length) to.SendMessage(w[n], Arg(w[n + 1])); else to.SendMessage(w[n]);
                 Host.Step();
                 break;
             default:

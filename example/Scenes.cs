@@ -166,13 +166,9 @@ static class Scenes
             buttons.Add(Box(slot, 500, 100));
             Anim(slot, ("SlotIdle", 1));
             var s = slot.AddComponent<SaveGameSelection>();
-            s.savefileID = i;
-            s.parentMenu = saveMenu;
-            s.warrior = warrior;
-            s.ninja = ninja;
+            s.savefileID = i; s.parentMenu = saveMenu; s.warrior = warrior; s.ninja = ninja;
             slots.Add(s);
-            GameObject highlight = Obj("Slot" + i + "Highlight", 0, slot.transform.position.y, slot.transform);
-            var h = highlight.AddComponent<GUITexture>();
+            var h = Obj("Slot" + i + "Highlight", 0, slot.transform.position.y, slot.transform).AddComponent<GUITexture>();
             h.texture = Tex("slot_highlight", 500, 100);
             h.enabled = false;
             Text("Slot" + i + "Name", slot, "", "PlayerNameText");
@@ -193,9 +189,7 @@ static class Scenes
         CharacterSelctionIcon ninjaIcon = Icon("NinjaIcon", 150, classMenu, ninja, "Ninja: blade, shadow step and shuriken");
         foreach (SaveGameSelection s in slots)
         {
-            s.MenuColliders = buttons.ToArray();
-            s.WarriorSelect = warriorIcon;
-            s.NinjaSelect = ninjaIcon;
+            s.MenuColliders = buttons.ToArray(); s.WarriorSelect = warriorIcon; s.NinjaSelect = ninjaIcon;
         }
         classMenu.SetActive(false);
     }
@@ -206,8 +200,7 @@ static class Scenes
         Box(go, 128, 128);
         Anim(go, (name + "Idle", 1));
         var icon = go.AddComponent<CharacterSelctionIcon>();
-        icon.player = player;
-        icon.parentMenu = menu;
+        icon.player = player; icon.parentMenu = menu;
         icon.Tooltip = Text(name + "Tooltip", go, tip).gameObject;
         icon.Tooltip.SetActive(false);
         return icon;
@@ -262,17 +255,14 @@ static class Scenes
     static void Player(PlayerController p, string name, GameObject spark, int health, float speed)
     {
         GameObject go = p.gameObject;
-        p.health = p.maxHealth = health;
-        p.speed = p.acceleration = speed;
-        p.direction = "S";
+        p.health = p.maxHealth = health; p.speed = p.acceleration = speed; p.direction = "S";
         p.Buffs = new List<string>();
         p.HitSpark = spark;
         p.HitSparkEmitter = Obj(name + "SparkEmitter", 0, 10, go.transform).transform;
         GameObject hit = Obj(name + "Hitbox", 0, 0, go.transform, "Player");
         p.mainHitbox = Box(hit, 20, 20);
         var handler = hit.AddComponent<PlayerHitboxHandler>();
-        handler.parent = p;
-        handler.parentID = go;
+        handler.parent = p; handler.parentID = go;
         Box(Obj(name + "CameraBox", 0, 0, go.transform, "PlayerCamera"), 20, 20);
         Art(go.AddComponent<PlayerHealth>(), 256, 32).pc = p;
         Art(go.AddComponent<Pickups>(), 64, 64).playerController = p;
@@ -298,12 +288,7 @@ static class Scenes
     static ArrowBehavior Arrow(GameObject go, bool enemy, float speed)
     {
         var a = go.AddComponent<ArrowBehavior>();
-        a.enemy = enemy;
-        a.SpeedMagnitude = speed;
-        a.height = 10;
-        a.width = 4;
-        a.timeOutDuration = 3;
-        a.damage = -1;
+        a.enemy = enemy; a.SpeedMagnitude = speed; a.height = 10; a.width = 4; a.timeOutDuration = 3; a.damage = -1;
         return a;
     }
 
@@ -316,23 +301,14 @@ static class Scenes
         var e = go.AddComponent<T>();
         e.animScript = sprite;
         e.mySpriteRenderer = sprite.GetComponent<SpriteRenderer>();
-        e.health = e.maxHealth = health;
-        e.direction = "S";
-        e.Buffs = new List<string>();
-        e.speed = 2;
-        e.damage = -1;
-        e.hitRange = 30;
-        e.hitStunDuration = 10;
-        e.telegraphDuration = 20;
-        e.attackDuration = 10;
-        e.recoveryDuration = 60;
-        e.myNavMeshArea = area;
-        e.DeathExplosion = explosion;
+        e.health = e.maxHealth = health; e.direction = "S"; e.Buffs = new List<string>();
+        e.speed = 2; e.damage = -1; e.hitRange = 30; e.hitStunDuration = 10;
+        e.telegraphDuration = 20; e.attackDuration = 10; e.recoveryDuration = 60;
+        e.myNavMeshArea = area; e.DeathExplosion = explosion;
         GameObject hit = Obj(name + "Hitbox", x, y, go.transform, "Enemy");
         e.mainHitbox = Box(hit, size, size);
         var handler = hit.AddComponent<EnemyHitbox>();
-        handler.parent = e;
-        handler.parentID = go;
+        handler.parent = e; handler.parentID = go;
         float h = size / 2 + 2;
         e.NeutralColliderNorth = Side(e, "North", 0, h, size - 4, 4);
         e.NeutralColliderSouth = Side(e, "South", 0, -h, size - 4, 4);
@@ -381,8 +357,7 @@ static class Scenes
         GameObject defeat = Obj("DefeatAnimation", 0, 0);
         var growing = defeat.AddComponent<GrowingText>();
         var words = defeat.AddComponent<GUIText>();
-        words.text = "VICTORY";
-        words.fontSize = 20;
+        words.text = "VICTORY"; words.fontSize = 20;
         GameObject card = Obj("DefeatFade", 0, 0, defeat.transform);
         Sprite(card, 0);
         growing.FadeOut = card.AddComponent<FadeMaterial>();
@@ -439,11 +414,7 @@ static class Scenes
         Sprite(go);
         Box(go, 20, 80);
         var d = go.AddComponent<DoorBehavior>();
-        d.direction = direction;
-        d.borderThickness = 64;
-        d.tileLeaving = from;
-        d.tilePointedTo = to;
-        d.transition = true;
+        d.direction = direction; d.borderThickness = 64; d.tileLeaving = from; d.tilePointedTo = to; d.transition = true;
         return d;
     }
 
@@ -453,8 +424,7 @@ static class Scenes
         Sprite(go);
         Box(go, 40, 40, false);
         var s = go.AddComponent<GameSaveObject>();
-        s.SavePointName = name;
-        s.SpawnTile = room;
+        s.SavePointName = name; s.SpawnTile = room;
         s.SpawnPoint = Obj(name + "Spawn", spawnX, spawnY, go.transform);
         GameObject glow = Obj(name + "Glow", x, y, go.transform);
         Sprite(glow, 0.6f);
@@ -466,7 +436,7 @@ static class Scenes
     static GameObject Camera(float x, float y)
     {
         GameObject go = Obj("Main Camera", x, y);
-        go.transform.position = new Vector3(x, y, -10);
+        go.transform.position += new Vector3(0, 0, -10);
         go.AddComponent<UnityEngine.Camera>();
         go.AddComponent<AudioListener>();
         return go;
@@ -493,8 +463,7 @@ static class Scenes
     static BoxCollider2D Box(GameObject go, float w, float h, bool trigger = true)
     {
         var box = go.AddComponent<BoxCollider2D>();
-        box.size = new Vector2(w, h);
-        box.isTrigger = trigger;
+        box.size = new Vector2(w, h); box.isTrigger = trigger;
         return box;
     }
 
