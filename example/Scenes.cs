@@ -69,7 +69,7 @@ static class Scenes
         cam.AddComponent<MouseControl>();
         foreach (string c in new[] { "NW", "NE", "SW", "SE" })
             Box(Obj("CameraSensor" + c, c[1] == 'W' ? -512 : 512, 2000 + (c[0] == 'N' ? 384 : -384), cam.transform, "Camera"), 2, 2);
-        main.SaveIcon = Obj("SaveIcon", 0, 0, cam.transform);
+        main.SaveIcon = Obj("SaveIcon", 0, 2000, cam.transform);
         main.SaveIcon.AddComponent<GUITexture>().texture = Tex("SaveIcon");
         main.SaveIcon.SetActive(false);
 
