@@ -43,7 +43,7 @@ public class SaveTests : GameTest
     }
 
     /// <summary>A save point with its spawn point 40 below it.</summary>
-    Vector3 SavePoint(string name, Vector3 position)
+    void SavePoint(string name, Vector3 position)
     {
         GameObject go = Make(name, position, null, "SavePoint");
         Box(go, 20, 20, false);
@@ -51,7 +51,6 @@ public class SaveTests : GameTest
         point.SavePointName = name;
         point.SpawnTile = room;
         point.SpawnPoint = Make(name + "Spawn", position + new Vector3(0, -40, 0));
-        return point.SpawnPoint.transform.position;
     }
 
     CharacterSelctionIcon ClassIcon(string name, Vector3 position)
@@ -217,6 +216,7 @@ public class SaveTests : GameTest
         Assert.Equal("3", saved[0]["data"]["weapon"]["arrow"].InnerText);
         Assert.Equal(before[1], Content(saved[1]));
         Assert.Equal(before[2], Content(saved[2]));
+        Assert.Equal(2, DataInfoHolder.Instance.WeaponPreference.getSize());
 
         Host.Step(55);
         Assert.True(saveIcon.activeSelf);
