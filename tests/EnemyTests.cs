@@ -126,7 +126,7 @@ public class EnemyTests : GameTest
         {
             player = Warrior(Vector3.zero);
             knight = Enemy<BasicKnight>(new Vector3(100, 0, 0), Area(400), 10);
-            AlertBox(new Vector3(40, 0, 0), 20, knight);
+            AlertBox(new Vector3(40, 0, 0), 20, null, knight);
         });
 
         Host.Hold("d");
@@ -200,10 +200,11 @@ public class EnemyTests : GameTest
         Assert.Equal(5, knight.health);
         Host.Step();
         Assert.Equal(0, knight.health);
+        Host.Step(5);
         Assert.True(knight.mySpriteRenderer.enabled);
         Assert.True(DataInfoHolder.Instance.DamageRatio.isEmpty());
 
-        Host.Step(8);
+        Host.Step(3);
         Assert.False(knight.mySpriteRenderer.enabled);
         Assert.False(knight.mainHitbox.enabled);
         Assert.Equal("hit", DataInfoHolder.Instance.DamageRatio.peek().getValue());
@@ -297,5 +298,16 @@ public class EnemyTests : GameTest
         Assert.True(knight.inPursuit);
         Assert.InRange(Vector2.Distance(knight.transform.position, lastSeen), 0f, 1.01f);
         Assert.True(knight.transform.position.x - player.transform.position.x > 40f);
+
+        Host.Hold("w");
+        Host.Step(20);
+        Host.Release("w");
+        Host.Hold("d");
+        StepUntil(() => area.playerInside, 40);
+        Host.Release("d");
+        float gap = Vector2.Distance(knight.transform.position, player.transform.position);
+        Host.Step(5);
+        Assert.False(knight.inPursuit);
+        Assert.True(Vector2.Distance(knight.transform.position, player.transform.position) < gap - 4);
     }
 }
