@@ -64,7 +64,7 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool isPrefab, keptOnLoad, activated;
+        internal bool isPrefab, keptOnLoad;
         private bool active = true;
         public string tag = "Untagged";
         public int layer;
