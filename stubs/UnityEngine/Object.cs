@@ -101,7 +101,7 @@ namespace UnityEngine
         {
             foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
             {
-                Type t = a.GetType(className);
+                Type t = a.GetType(className) ?? a.GetType("UnityEngine." + className);
                 if (t != null && typeof(Component).IsAssignableFrom(t)) return AddComponent(t);
             }
             return null;
