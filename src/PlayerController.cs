@@ -136,34 +136,27 @@ public abstract class PlayerController : Entity {
     //Enemy projectile collisions: 1 damage credited to the shooter, knockback away from the side hit
     virtual public void OnEnemyProjectileCollisionEnterNorth(ProjectileBehavior other)
     {
-        healthChange(-1, 0, other.firedFrom);
-        hitStun = true;
-        knockback = -Vector3.up;
-        // The projectile is destroyed even when the hit is not taken.
-        other.gameObject.SendMessage("DestroyParent");
-        DeathCheck();
+        ProjectileHit(other, -Vector3.up);
     }
     virtual public void OnEnemyProjectileCollisionEnterSouth(ProjectileBehavior other)
     {
-        healthChange(-1, 0, other.firedFrom);
-        hitStun = true;
-        knockback = Vector3.up;
-        other.gameObject.SendMessage("DestroyParent");
-        DeathCheck();
+        ProjectileHit(other, Vector3.up);
     }
     virtual public void OnEnemyProjectileCollisionEnterEast(ProjectileBehavior other)
     {
-        healthChange(-1, 0, other.firedFrom);
-        hitStun = true;
-        knockback = Vector3.left;
-        other.gameObject.SendMessage("DestroyParent");
-        DeathCheck();
+        ProjectileHit(other, Vector3.left);
     }
     virtual public void OnEnemyProjectileCollisionEnterWest(ProjectileBehavior other)
     {
+        ProjectileHit(other, Vector3.right);
+    }
+
+    private void ProjectileHit(ProjectileBehavior other, Vector3 away)
+    {
         healthChange(-1, 0, other.firedFrom);
         hitStun = true;
-        knockback = Vector3.right;
+        knockback = away;
+        // The projectile is destroyed even when the hit is not taken.
         other.gameObject.SendMessage("DestroyParent");
         DeathCheck();
     }
@@ -251,64 +244,42 @@ public abstract class PlayerController : Entity {
         //Horizontal corrections
         if (newVector.x < 0)
         {
-            neutralCollideWest = false;
-            RaycastHit2D[] myVectorCheckHitsX = Physics2D.BoxCastAll(gameObject.transform.position, new Vector2(20, 20), 0.0f, new Vector2(newVector.x, 0), magnitude);
-            foreach (RaycastHit2D myHit in myVectorCheckHitsX)
-            {
-                if (myHit.collider.gameObject.tag.Equals("Neutral") || myHit.collider.gameObject.tag.Equals("Enemy") || myHit.collider.gameObject.CompareTag("Fence"))
-                {
-                    neutralCollideWest = true;
-                    newVector.x = 0;
-                    break;
-                };
-            };
+            neutralCollideWest = AxisBlocked(new Vector2(newVector.x, 0), magnitude);
+            if (neutralCollideWest) { newVector.x = 0; }
         }
         else if (newVector.x > 0)
         {
-            neutralCollideEast = false;
-            RaycastHit2D[] myVectorCheckHitsX = Physics2D.BoxCastAll(gameObject.transform.position, new Vector2(20, 20), 0.0f, new Vector2(newVector.x, 0), magnitude);
-            foreach (RaycastHit2D myHit in myVectorCheckHitsX)
-            {
-                if (myHit.collider.gameObject.tag.Equals("Neutral") || myHit.collider.gameObject.tag.Equals("Enemy") || myHit.collider.gameObject.CompareTag("Fence"))
-                {
-                    neutralCollideEast = true;
-                    newVector.x = 0;
-                    break;
-                };
-            };
-        };
+            neutralCollideEast = AxisBlocked(new Vector2(newVector.x, 0), magnitude);
+            if (neutralCollideEast) { newVector.x = 0; }
+        }
 
         //Vertical corrections
         if (newVector.y < 0)
         {
-            neutralCollideSouth = false;
-            RaycastHit2D[] myVectorCheckHitsY = Physics2D.BoxCastAll(gameObject.transform.position, new Vector2(20, 20), 0.0f, new Vector2(0, newVector.y), magnitude);
-            foreach (RaycastHit2D myHit in myVectorCheckHitsY)
-            {
-                if (myHit.collider.gameObject.tag.Equals("Neutral") || myHit.collider.gameObject.tag.Equals("Enemy") || myHit.collider.gameObject.CompareTag("Fence"))
-                {
-                    neutralCollideSouth = true;
-                    newVector.y = 0;
-                    break;
-                };
-            };
+            neutralCollideSouth = AxisBlocked(new Vector2(0, newVector.y), magnitude);
+            if (neutralCollideSouth) { newVector.y = 0; }
         }
         else if (newVector.y > 0)
         {
-            neutralCollideNorth = false;
-            RaycastHit2D[] myVectorCheckHitsY = Physics2D.BoxCastAll(gameObject.transform.position, new Vector2(20, 20), 0.0f, new Vector2(0, newVector.y), magnitude);
-            foreach (RaycastHit2D myHit in myVectorCheckHitsY)
-            {
-                if (myHit.collider.gameObject.tag.Equals("Neutral") || myHit.collider.gameObject.tag.Equals("Enemy") || myHit.collider.gameObject.CompareTag("Fence"))
-                {
-                    neutralCollideNorth = true;
-                    newVector.y = 0;
-                    break;
-                };
-            };
-        };
+            neutralCollideNorth = AxisBlocked(new Vector2(0, newVector.y), magnitude);
+            if (neutralCollideNorth) { newVector.y = 0; }
+        }
 
         return newVector;
+    }
+
+    //AxisBlocked: whether a 20x20 box cast along the axis meets a wall, an enemy or a fence
+    private bool AxisBlocked(Vector2 axis, float magnitude)
+    {
+        RaycastHit2D[] myVectorCheckHits = Physics2D.BoxCastAll(gameObject.transform.position, new Vector2(20, 20), 0.0f, axis, magnitude);
+        foreach (RaycastHit2D myHit in myVectorCheckHits)
+        {
+            if (myHit.collider.gameObject.tag.Equals("Neutral") || myHit.collider.gameObject.tag.Equals("Enemy") || myHit.collider.gameObject.CompareTag("Fence"))
+            {
+                return true;
+            }
+        }
+        return false;
     }
 
     //Death Check overwritten for game over and respawn at the checkpoint
