@@ -41,15 +41,7 @@ public class BossTests : GameTest
         BigBoss boss = null;
         Host.Build(() =>
         {
-            var sound = Make("Sound", Vector3.zero).AddComponent<Sound>();
-            sound.delay = 0.2f;
-            foreach (Music group in new[] { Music.MAIN_TITLE, Music.DUNGEON_EARTH, Music.BOSS_EARTH, Music.BOSS_EARTH_END })
-            {
-                sound.bgmClips.Add(new AudioClip(group.ToString(), 60));
-                sound.bgmVolumes.Add(1);
-                sound.loop.Add(true);
-                sound.musicGroups.Add(group);
-            }
+            MakeSound(Music.MAIN_TITLE, Music.DUNGEON_EARTH, Music.BOSS_EARTH, Music.BOSS_EARTH_END).delay = 0.2f;
             Make("Camera", Vector3.zero).AddComponent<AudioListener>();
 
             GameObject player = Make("Warrior", playerPosition);

@@ -18,13 +18,7 @@ public class EnemyTests : GameTest
     // hit spark, bars, and the "Sound" object its Start plays music on.
     static WarriorController Warrior(Vector3 at)
     {
-        GameObject soundObject = Make("Sound", Vector3.zero);
-        soundObject.AddComponent<AudioListener>();
-        Sound sound = soundObject.AddComponent<Sound>();
-        sound.bgmClips.Add(new AudioClip("dungeon", 60));
-        sound.bgmVolumes.Add(1);
-        sound.loop.Add(true);
-        sound.musicGroups.Add(Music.DUNGEON_EARTH);
+        MakeSound(Music.DUNGEON_EARTH).gameObject.AddComponent<AudioListener>();
 
         GameObject go = Make("Warrior", at);
         Sprite(go);

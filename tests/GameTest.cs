@@ -38,6 +38,20 @@ public abstract class GameTest : IDisposable
         return go;
     }
 
+    /// <summary>The object named "Sound" with one looping clip, named after its group, for each music group.</summary>
+    protected static Sound MakeSound(params Music[] groups)
+    {
+        var sound = Make("Sound", Vector3.zero).AddComponent<Sound>();
+        foreach (Music group in groups)
+        {
+            sound.bgmClips.Add(new AudioClip(group.ToString(), 60));
+            sound.bgmVolumes.Add(1);
+            sound.loop.Add(true);
+            sound.musicGroups.Add(group);
+        }
+        return sound;
+    }
+
     protected static BoxCollider2D Box(GameObject go, float w, float h, bool trigger = true)
     {
         var box = go.AddComponent<BoxCollider2D>();

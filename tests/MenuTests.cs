@@ -8,11 +8,7 @@ public class MenuTests : GameTest
     /// holding the AudioListener.</summary>
     public static GameObject MakeSoundAndCamera()
     {
-        var sound = Make("Sound", Vector3.zero).AddComponent<Sound>();
-        sound.bgmClips.Add(new AudioClip("title", 60));
-        sound.bgmVolumes.Add(1);
-        sound.loop.Add(true);
-        sound.musicGroups.Add(Music.MAIN_TITLE);
+        Sound sound = MakeSound(Music.MAIN_TITLE);
         sound.sfxClips.Add(new AudioClip("ping", 1));
         sound.sfxVolumes.Add(1);
         sound.sfxVariations.Add(false);

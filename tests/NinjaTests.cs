@@ -11,11 +11,7 @@ public class NinjaTests : GameTest
         NinjaController ninja = null;
         Host.Build(() =>
         {
-            var sound = Make("Sound", Vector3.zero).AddComponent<Sound>();
-            sound.bgmClips.AddRange(new[] { new AudioClip("title", 60), new AudioClip("dungeon", 60) });
-            sound.bgmVolumes.AddRange(new[] { 1f, 1f });
-            sound.loop.AddRange(new[] { true, true });
-            sound.musicGroups.AddRange(new[] { Music.MAIN_TITLE, Music.DUNGEON_EARTH });
+            MakeSound(Music.MAIN_TITLE, Music.DUNGEON_EARTH);
             var cam = Make("Main Camera", new Vector3(0, 0, -10));
             cam.AddComponent<Camera>();
             cam.AddComponent<AudioListener>();

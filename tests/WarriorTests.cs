@@ -13,11 +13,7 @@ public class WarriorTests : GameTest
     /// </summary>
     internal static WarriorController Warrior(Vector3 at, int health = 10)
     {
-        var sound = Make("Sound", Vector3.zero).AddComponent<Sound>();
-        sound.bgmClips.Add(new AudioClip("dungeon", 60));
-        sound.bgmVolumes.Add(1);
-        sound.loop.Add(true);
-        sound.musicGroups.Add(Music.DUNGEON_EARTH);
+        MakeSound(Music.DUNGEON_EARTH);
         var cam = Make("Main Camera", new Vector3(0, 0, -10));
         cam.AddComponent<AudioListener>();
         var camera = cam.AddComponent<MainCameraBehavior>();
