@@ -32,7 +32,6 @@ namespace UnityEngine
         public static bool GetKey(string name) { return current.Contains(name); }
         public static bool GetKey(KeyCode key) { return GetKey(Name(key)); }
         public static bool GetKeyDown(string name) { return current.Contains(name) && !previous.Contains(name); }
-        public static bool GetKeyDown(KeyCode key) { return GetKeyDown(Name(key)); }
         public static bool GetKeyUp(string name) { return previous.Contains(name) && !current.Contains(name); }
         public static bool GetKeyUp(KeyCode key) { return GetKeyUp(Name(key)); }
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }

@@ -89,8 +89,6 @@ namespace UnityEngine
             if (awaken) Awaken(go, false);
         }
 
-        internal static void Activate(GameObject go) { Awaken(go, false); }
-
         // Awake for every script on active objects of the hierarchy that has not had it.
         internal static void Awaken(GameObject go, bool alone)
         {

@@ -67,11 +67,9 @@ namespace UnityEngine
         internal bool isPrefab, keptOnLoad;
         private bool active = true;
         public string tag = "Untagged";
-        public int layer;
         public Transform transform { get; private set; }
         public GameObject gameObject { get { return this; } }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -90,7 +88,7 @@ namespace UnityEngine
         {
             if (active == value) return;
             active = value;
-            if (value) Host.Activate(this);
+            if (value) Host.Awaken(this, false);
         }
 
         public bool CompareTag(string t) { return tag == t; }
@@ -175,7 +173,6 @@ namespace UnityEngine
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public bool CompareTag(string t) { return gameObject.CompareTag(t); }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
         public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
@@ -231,7 +228,7 @@ namespace UnityEngine
     {
         internal static GameObject CloneTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
         {
-            var copy = new GameObject(source.name) { tag = source.tag, layer = source.layer };
+            var copy = new GameObject(source.name) { tag = source.tag };
             Host.objects.Remove(copy);
             if (!source.activeSelf) copy.SetActive(false);
             map[source] = copy;

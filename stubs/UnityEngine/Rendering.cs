@@ -85,7 +85,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && (bool)v; }
         public void SetInteger(string name, int value) { parameters[name] = value; }
-        public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) ? (int)v : 0; }
 
         public AnimationInfo[] GetCurrentAnimationClipState(int layerIndex)
         {
@@ -169,8 +168,6 @@ namespace UnityEngine
 
         public static bool Button(Rect position, string text) { Record("Button", position, text); return ClickedIn(position); }
         public static bool Button(Rect position, string text, GUIStyle style) { return Button(position, text); }
-        public static bool Button(Rect position, Texture image) { return Button(position, image == null ? "" : image.name); }
-        public static bool Button(Rect position, Texture image, GUIStyle style) { return Button(position, image); }
 
         public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue)
         {
