@@ -1,8 +1,10 @@
 // The two scenes, built in code as Unity would load them: game objects with the game's scripts and
 // each inspector field set. Art, clips and animations are blank placeholders with names. One world
-// unit is one screen pixel; a room is one screen, 1024 by 768, rooms 64 apart along x.
+// unit is one screen pixel; a room is one screen, 1024 by 768, rooms 64 apart along x; the start room
+// is two screens high, so the camera follows the player up and down in it.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -83,7 +85,7 @@ static class Scenes
 
         // Rooms: start room, enemy room, boss room.
         var sensors = new List<CameraSensor>();
-        TileData r1 = Room(0, sensors), r2 = Room(1, sensors), r3 = Room(2, sensors);
+        TileData r1 = Room(0, sensors, 1152), r2 = Room(1, sensors), r3 = Room(2, sensors);
         main.mCamControlSensors = sensors.ToArray();
         DoorBehavior d1 = Door("Door1E", 480, r1, r2, "right"), d2 = Door("Door2W", RoomStep - 480, r2, r1, "left");
         DoorBehavior d3 = Door("Door2E", RoomStep + 480, r2, r3, "right"), d4 = Door("Door3W", 2 * RoomStep - 480, r3, r2, "left");
@@ -133,7 +135,7 @@ static class Scenes
         Box(alert, 980, 720);
         alert.AddComponent<EnemyAlertBox>().parentEntityList = new BaseEnemy[] { knight, deprived, archer };
         r2.EnemyList = new[] { knight.gameObject, deprived.gameObject, archer.gameObject };
-        SavePoint("Armory", x2 - 300, -250, x2 - 300, -190, r2);
+        SavePoint("Armory", x2 - 300, -250, x2, 0, r2);
 
         // 3. the boss room
         Boss(2 * RoomStep, r3, explosion);
@@ -375,31 +377,36 @@ static class Scenes
 
     // ---- rooms ----
 
-    // Walls, camera borders and sensors, and a floor that the room switches on when loaded.
-    static TileData Room(int i, List<CameraSensor> sensors)
+    // Walls, camera borders and sensors, and a floor that the room switches on when loaded. A room
+    // reaches from y -384 up to top. One taller than the screen gets two thin bands across it, North
+    // and South, that the player's 20-high camera box touches when at the camera's bottom and top
+    // locks (the corner sensors touch the borders below camera y 11 and above top - 395), so walking
+    // away from a lock unlocks Y and the camera follows the player between them.
+    static TileData Room(int i, List<CameraSensor> sensors, float top = 384)
     {
-        float x = i * RoomStep;
+        float x = i * RoomStep, y = (top - 384) / 2, h = top + 384;
         string n = (i + 1).ToString();
         GameObject go = Obj("Room" + n, x, 0);
         var room = go.AddComponent<TileData>();
         room.EnemyList = new GameObject[0];
-        GameObject floor = Obj("Floor" + n, x, 0, go.transform);
+        GameObject floor = Obj("Floor" + n, x, y, go.transform);
         Sprite(floor);
         room.ToggleTiles = new[] { floor };
-        Box(Obj("WallN" + n, x, 374, go.transform, "Neutral"), 1024, 20, false);
+        Box(Obj("WallN" + n, x, top - 10, go.transform, "Neutral"), 1024, 20, false);
         Box(Obj("WallS" + n, x, -374, go.transform, "Neutral"), 1024, 20, false);
-        Box(Obj("WallW" + n, x - 502, 0, go.transform, "Neutral"), 20, 768, false);
-        Box(Obj("WallE" + n, x + 502, 0, go.transform, "Neutral"), 20, 768, false);
-        foreach (var b in new[] { ("W", -512f, 0f, "X"), ("E", 512f, 0f, "X"), ("N", 0f, 384f, "Y"), ("S", 0f, -384f, "Y") })
+        Box(Obj("WallW" + n, x - 502, y, go.transform, "Neutral"), 20, h, false);
+        Box(Obj("WallE" + n, x + 502, y, go.transform, "Neutral"), 20, h, false);
+        foreach (var b in new[] { ("W", -512f, y, "X"), ("E", 512f, y, "X"), ("N", 0f, top, "Y"), ("S", 0f, -384f, "Y") })
         {
             GameObject border = Obj("Border" + b.Item1 + n, x + b.Item2, b.Item3, go.transform);
-            Box(border, b.Item4 == "X" ? 20 : 1024, b.Item4 == "X" ? 768 : 20);
+            Box(border, b.Item4 == "X" ? 20 : 1024, b.Item4 == "X" ? h : 20);
             border.AddComponent<LockCameraDetection>().AxisLabel = b.Item4;
         }
-        foreach (var s in new[] { ("West", -420f), ("East", 420f) })
+        var bands = top > 384 ? new[] { ("North", 0f, 23f, 1000f, 4f), ("South", 0f, top - 407, 1000f, 4f) } : new (string, float, float, float, float)[0];
+        foreach (var s in new[] { ("West", -420f, 0f, 20f, 200f), ("East", 420f, 0f, 20f, 200f) }.Concat(bands))
         {
-            GameObject sensor = Obj("Sensor" + s.Item1 + n, x + s.Item2, 0, go.transform);
-            Box(sensor, 20, 200);
+            GameObject sensor = Obj("Sensor" + s.Item1 + n, x + s.Item2, s.Item3, go.transform);
+            Box(sensor, s.Item4, s.Item5);
             var c = sensor.AddComponent<CameraSensor>();
             c.sensorLabel = s.Item1;
             sensors.Add(c);
