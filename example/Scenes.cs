@@ -4,7 +4,6 @@
 // is two screens high, so the camera follows the player up and down in it.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -402,8 +401,9 @@ static class Scenes
             Box(border, b.Item4 == "X" ? 20 : 1024, b.Item4 == "X" ? h : 20);
             border.AddComponent<LockCameraDetection>().AxisLabel = b.Item4;
         }
-        var bands = top > 384 ? new[] { ("North", 0f, 23f, 1000f, 4f), ("South", 0f, top - 407, 1000f, 4f) } : new (string, float, float, float, float)[0];
-        foreach (var s in new[] { ("West", -420f, 0f, 20f, 200f), ("East", 420f, 0f, 20f, 200f) }.Concat(bands))
+        var sides = new List<(string, float, float, float, float)> { ("West", -420, 0, 20, 200), ("East", 420, 0, 20, 200) };
+        if (top > 384) { sides.Add(("North", 0, 23, 1000, 4)); sides.Add(("South", 0, top - 407, 1000, 4)); }
+        foreach (var s in sides)
         {
             GameObject sensor = Obj("Sensor" + s.Item1 + n, x + s.Item2, s.Item3, go.transform);
             Box(sensor, s.Item4, s.Item5);
