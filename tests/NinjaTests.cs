@@ -110,6 +110,17 @@ public class NinjaTests : GameTest
         Host.Step();
     }
 
+    /// <summary>The shroud key with east held for one frame, then the dash's 8 steps.</summary>
+    static void ShadowDashEast()
+    {
+        Host.Hold("k");
+        Host.Hold("d");
+        Host.Step();
+        Host.Release("k");
+        Host.Release("d");
+        Host.Step(8);
+    }
+
     static int Count(string name) { return Host.Objects.Count(o => o.name == name); }
 
     [Fact]
@@ -141,12 +152,7 @@ public class NinjaTests : GameTest
         Host.Step(320);
         Assert.Equal(245, Bar(1));
         float x = ninja.transform.position.x;
-        Host.Hold("k");
-        Host.Hold("d");
-        Host.Step();
-        Host.Release("k");
-        Host.Release("d");
-        Host.Step(8);
+        ShadowDashEast();
         Assert.Equal(x + 2 + 32, ninja.transform.position.x);
 
         // Three shurikens, each taking a third of the bar; then none until one comes back.
@@ -175,12 +181,7 @@ public class NinjaTests : GameTest
             Box(Make("Wall", new Vector3(50, 0, 0), null, "Neutral"), 20, 100, false);
         });
         Host.Step();
-        Host.Hold("k");
-        Host.Hold("d");
-        Host.Step();
-        Host.Release("k");
-        Host.Release("d");
-        Host.Step(8);
+        ShadowDashEast();
         // Walking is blocked by the knight it starts against; the dash's steps of 4 pass it and stop
         // where the next one would touch the wall.
         Assert.Equal(28, ninja.transform.position.x);
