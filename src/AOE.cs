@@ -16,6 +16,7 @@ public class AOE : Util {
 
     public int delayDuration;
     private int delayTimer;
+    private bool struck;
 
     // Use this for initialization
 	void Start ()
@@ -39,8 +40,8 @@ public class AOE : Util {
             if (anim[0].enabled == false) PauseAllAnimations(true);
 
             // delayTimer counts FixedUpdate steps, not seconds. Once it reaches delayDuration,
-            // damage is checked every step.
-            if (delayTimer >= delayDuration) DamageArea();
+            // damage is checked every step until it strikes.
+            if (delayTimer >= delayDuration && !struck) DamageArea();
             else delayTimer++;
         }
         else PauseAllAnimations(false);
@@ -79,9 +80,9 @@ public class AOE : Util {
                     ree.parent.OnEnemyWeaponCollisionEnterNorth(parent, damage);
                 }
 
-                // Destroys only this component, so no more damage is dealt; the GameObject stays
-                // until its animation reaches "Invisible".
-                Destroy(this);
+                // No more damage is dealt; the GameObject stays until its animation reaches
+                // "Invisible".
+                struck = true;
             }
         }
     }

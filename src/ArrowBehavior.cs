@@ -16,6 +16,8 @@ public class ArrowBehavior : ProjectileBehavior
 	// Update is called once per frame
 	void FixedUpdate ()
     {
+        if (Util.paused)
+            return;
         FlyForward();
 
         // Time.deltaTime inside FixedUpdate gives the fixed step, so the timeout is in seconds.
@@ -41,6 +43,7 @@ public class ArrowBehavior : ProjectileBehavior
                 if (a.collider.gameObject.tag.Equals("Neutral"))
                 {
                     Destroy(gameObject);
+                    break;
                 }
                 // Enemy
                 else if (a.collider.gameObject.tag.Equals("Enemy"))
@@ -92,6 +95,7 @@ public class ArrowBehavior : ProjectileBehavior
                 else if (a.collider.gameObject.tag.Equals("Neutral"))
                 {
                     Destroy(gameObject);
+                    break;
                 }
             }
         }

@@ -71,9 +71,8 @@ public class BigBoss : BaseEnemy {
 	}
 
 	void FixedUpdate(){
-		// Dying is checked here and again below, so while unpaused DeathCheck can run twice in one
-		// step and advance the timer by more than one.
-		if(dying){	
+		// Dying is checked here while paused and below while unpaused, once a step.
+		if(Util.paused && dying){	
 			DeathCheck();
 		}
 		//All entity updates are performed

@@ -11,6 +11,7 @@ public class BossHealth : MonoBehaviour
     public BigBoss pc;
     int maxHitPoints;
     GUIStyle currentStyle = null;
+    Texture2D fillTexture;
     float healthBarLength = 0;
     float startBarSize = 0;
     float offsetx = 0;
@@ -36,6 +37,7 @@ public class BossHealth : MonoBehaviour
         // Start reads pc, so pc must be assigned before this component starts.
         maxHitPoints = pc.maxHealth;
         healthBarLength = Screen.width / (1.5f);
+        fillTexture = new Texture2D(healthBarTexture.width, healthBarTexture.height);
     }
 
     void OnGUI()
@@ -53,7 +55,7 @@ public class BossHealth : MonoBehaviour
         {
             // The fill is offset 3 pixels into the background and clamped to at least 1 pixel and
             // at most the full bar width.
-            GUI.DrawTexture(new Rect((int)(Screen.width / 6) + 3, 3 + Screen.height - 2 * healthBarTexture.height, Mathf.Clamp(healthBarLength, 1, Screen.width / 1.5f), 32 - offsety), new Texture2D(healthBarTexture.width, healthBarTexture.height), ScaleMode.StretchToFill, true, 8);
+            GUI.DrawTexture(new Rect((int)(Screen.width / 6) + 3, 3 + Screen.height - 2 * healthBarTexture.height, Mathf.Clamp(healthBarLength, 1, Screen.width / 1.5f), 32 - offsety), fillTexture, ScaleMode.StretchToFill, true, 8);
         }
 
         GUI.DrawTexture(new Rect((int)(Screen.width / 6) - 40, Screen.height - 2 * healthBarTexture.height + 5, 40, 40), symbolTexture);
@@ -62,6 +64,9 @@ public class BossHealth : MonoBehaviour
 
     void InitStyles()
     {
+        // Built once; later GUI calls reuse the style and its texture.
+        if (currentStyle != null)
+            return;
         currentStyle = new GUIStyle(GUI.skin.box);
         currentStyle.normal.background = MakeTex(2, 2, Color.red); 
     }

@@ -36,7 +36,7 @@ public class GrowingText : MonoBehaviour
                 alphaHolder -= 0.01f;
                 // Once the screen is solid the text fades by 0.01 per step; after 180 steps the
                 // sound object is destroyed and scene 0 loads.
-                guiText.material.color = new Color(255f, 152f, 21f, alphaHolder);
+                guiText.material.color = new Color(255f / 255, 152f / 255, 21f / 255, alphaHolder);
                 blacktimer++;
                 if (blacktimer >= 180)
                 {

@@ -69,14 +69,17 @@ public class MainMenuGUI : MonoBehaviour
         {
             Sound.playMusic(Music.MAIN_TITLE);
         }
-        // Volumes are pushed to Sound only when a slider moved this frame; sliders run 0.01..10,
-        // so slider 10 gives master 1.0, sfx 0.967 and music 0.14.
+        // Volumes are pushed to Sound only when a slider moved since the last frame; sliders run
+        // 0.01..10, so slider 10 gives master 1.0, sfx 0.967 and music 0.14.
         if (prevMaster != MasterVolume)
             sound.masterVolume = MasterVolume / 10f;
         if (prevSFX != SFXVolume)
             sound.sfxVolume = SFXVolume * 0.967f / 10f;
         if (prevBGM != BGMVolume)
             sound.mxVolume = BGMVolume * 0.14f / 10f;
+        prevMaster = MasterVolume;
+        prevBGM = BGMVolume;
+        prevSFX = SFXVolume;
 
         // The level loads only once the fade is solid and the menu itself has faded to near zero
         // alpha.
@@ -219,15 +222,11 @@ public class MainMenuGUI : MonoBehaviour
                     soundControl = false;
                 }
             }
-            // The previous values are saved just before the sliders draw, so Update can tell which
-            // slider changed.
+            // Update keeps the previous values, so it can tell which slider changed.
             if(soundControl)
             {
                 myGUISKIN.horizontalSlider.name = "Master Volume";
                 GUI.skin = myGUISKIN;
-                prevMaster = MasterVolume;
-                prevBGM = BGMVolume;
-                prevSFX = SFXVolume;
                 MasterVolume = GUI.HorizontalSlider(new Rect(Screen.width / 2 - bg.width / 2, Screen.height / 3 + 1 * play.height, play.width, play.height), MasterVolume, 0.01f, 10.0f);
                 GUI.Label(new Rect(Screen.width / 2 - play.width, Screen.height / 3 + 1 * play.height, 2 * play.width, play.height), "Master Volume");
                 SFXVolume = GUI.HorizontalSlider(new Rect(Screen.width / 2 - bg.width / 2, Screen.height / 3 + 2 * play.height, play.width, play.height), SFXVolume, 0.01f, 10.0f);

@@ -21,6 +21,7 @@ public class NinjaRefresh : MonoBehaviour
     public NinjaController nc;
 
     GUIStyle currentStyle = null;
+    Texture2D blankTexture;
     float offsetx = 0;
     float offsety = 0;
     float barx = 0;
@@ -47,6 +48,7 @@ public class NinjaRefresh : MonoBehaviour
         barLength2_red = originalBarLength;
         barLength3_red = originalBarLength;
         currentColor = new Color(0, 1, 0, 1);
+        blankTexture = new Texture2D(1, 1);
     }
 
     void Update ()
@@ -79,20 +81,20 @@ public class NinjaRefresh : MonoBehaviour
         GUI.color = new Color(0, 0, 0, 0.75f);  
 
         // Dark backdrop behind all three bars, widened by one icon width to hold the icons.
-        GUI.DrawTexture(new Rect(barx -swordIcon.width/6f - 5, bary + 30, 255 + swordIcon.width/6f, 65), new Texture2D(1,1));
+        GUI.DrawTexture(new Rect(barx -swordIcon.width/6f - 5, bary + 30, 255 + swordIcon.width/6f, 65), blankTexture);
 
         if (barLength1 > 1)
         {
             GUI.color = Color.red;
             // Drawn widths are clamped to 5..245 whatever the stored length.
-            GUI.DrawTexture(new Rect(barx, bary + 30, Mathf.Clamp(barLength1_red, 5, 245), 12), new Texture2D(1, 1));
+            GUI.DrawTexture(new Rect(barx, bary + 30, Mathf.Clamp(barLength1_red, 5, 245), 12), blankTexture);
             GUI.color = Color.white;
             GUI.Box(new Rect(barx, bary + 30, Mathf.Clamp(barLength1, 5, 245), 12), " ", currentStyle);
             GUI.DrawTexture(new Rect(barx - swordIcon.width / 6f, bary + 30, swordIcon.width/6f, swordIcon.height/6f), swordIcon);
         }
 
         GUI.color = Color.red;
-        GUI.DrawTexture(new Rect(barx, bary + 50, Mathf.Clamp(barLength2_red, 5, 245), 12), new Texture2D(1, 1));
+        GUI.DrawTexture(new Rect(barx, bary + 50, Mathf.Clamp(barLength2_red, 5, 245), 12), blankTexture);
         GUI.color = Color.white;
         if (barLength2 > 1)
         {
@@ -103,7 +105,7 @@ public class NinjaRefresh : MonoBehaviour
         if (barLength3 > 1)
         {
             GUI.color = Color.red;
-            GUI.DrawTexture(new Rect(barx, bary + 70, Mathf.Clamp(barLength3_red, 5, 245), 12), new Texture2D(1, 1));
+            GUI.DrawTexture(new Rect(barx, bary + 70, Mathf.Clamp(barLength3_red, 5, 245), 12), blankTexture);
             GUI.color = Color.white;
             GUI.Box(new Rect(barx, bary + 70, Mathf.Clamp(barLength3, 5, 245), 12), " ", currentStyle);
             GUI.DrawTexture(new Rect(barx - swordIcon.width / 6f, bary + 70, swordIcon.width / 6f, swordIcon.height / 6f), arrowIcon);
@@ -111,10 +113,10 @@ public class NinjaRefresh : MonoBehaviour
 
         GUI.color = Color.white;
         // Tick marks at 0, one third, two thirds and the end of the bar.
-        GUI.DrawTexture(new Rect(barx, bary + 80, 2, 10), new Texture2D(1, 1));
-        GUI.DrawTexture(new Rect(barx + originalBarLength / 3, bary + 80, 2, 10), new Texture2D(1, 1));
-        GUI.DrawTexture(new Rect(barx + 2*originalBarLength/3, bary + 80, 2, 10), new Texture2D(1, 1));
-        GUI.DrawTexture(new Rect(barx + originalBarLength - 10, bary + 80, 2, 10), new Texture2D(1, 1));
+        GUI.DrawTexture(new Rect(barx, bary + 80, 2, 10), blankTexture);
+        GUI.DrawTexture(new Rect(barx + originalBarLength / 3, bary + 80, 2, 10), blankTexture);
+        GUI.DrawTexture(new Rect(barx + 2*originalBarLength/3, bary + 80, 2, 10), blankTexture);
+        GUI.DrawTexture(new Rect(barx + originalBarLength - 10, bary + 80, 2, 10), blankTexture);
     }
 
     /// <summary>
@@ -180,6 +182,9 @@ public class NinjaRefresh : MonoBehaviour
 
     void InitStyles()
     {
+        // Built once; later GUI calls reuse the style and its texture.
+        if (currentStyle != null)
+            return;
         currentStyle = new GUIStyle(GUI.skin.box);
         currentStyle.normal.background = MakeTex(2, 2, currentColor);
     }

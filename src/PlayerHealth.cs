@@ -8,6 +8,7 @@ public class PlayerHealth : MonoBehaviour
     private int maxHitPoints = 0;
 
     private GUIStyle currentStyle = null;
+    private Texture2D blankTexture;
     private float healthBarLength;
     private float startBarSize = 0;
     private float facePicLength = 0;
@@ -34,6 +35,7 @@ public class PlayerHealth : MonoBehaviour
         yPosPic = 0;
         maxHitPoints = pc.maxHealth;
         healthBarLength = startBarSize;
+        blankTexture = new Texture2D(1, 1);
     }
 
     // Update is called once per frame
@@ -49,20 +51,23 @@ public class PlayerHealth : MonoBehaviour
         GUI.color = new Color(0, 0, 0, 0.75f);
         // Semi-transparent backdrop behind the face picture and bar, drawn first so later textures
         // sit on top.
-        GUI.DrawTexture(new Rect(barx - 45f, bary - 5f, 300, 35), new Texture2D(1, 1));
+        GUI.DrawTexture(new Rect(barx - 45f, bary - 5f, 300, 35), blankTexture);
         GUI.color = Color.black;
         GUI.DrawTexture(new Rect(xPosPic, 10 + yPosPic, 256, 32), healthBarTexture, ScaleMode.ScaleToFit, true, 8f);
         GUI.color = Color.red;
         if (pc.health != 0) {
             // The red fill is skipped at zero health; the clamp keeps the drawn width between 1
             // and 245 so it stays inside the frame.
-            GUI.DrawTexture(new Rect(barx, bary + yPosPic, Mathf.Clamp(healthBarLength - offsetx, 1f, 245f), 32f - offsety), new Texture2D(1, 1));
+            GUI.DrawTexture(new Rect(barx, bary + yPosPic, Mathf.Clamp(healthBarLength - offsetx, 1f, 245f), 32f - offsety), blankTexture);
         }
         GUI.DrawTexture(new Rect(xPosPic - 40, yPosPic + 5, 40, 40), symbolTexture);
     }
 
     private void InitStyles()
     {
+        // Built once; later GUI calls reuse the style and its texture.
+        if (currentStyle != null)
+            return;
         currentStyle = new GUIStyle(GUI.skin.box);
         currentStyle.normal.background = MakeTex(2, 2, Color.red);
     }

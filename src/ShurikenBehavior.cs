@@ -18,6 +18,8 @@ public class ShurikenBehavior : ProjectileBehavior
 	// Update is called once per frame
 	void FixedUpdate ()
     {
+        if (Util.paused)
+            return;
         FlyForward();
 
         timeOutTimer += Time.deltaTime;
@@ -39,6 +41,7 @@ public class ShurikenBehavior : ProjectileBehavior
                 if (a.collider.gameObject.tag.Equals("Neutral"))
                 {
                     Destroy(gameObject);
+                    break;
                 }
                 // Enemy
                 else if (a.collider.gameObject.tag.Equals("Enemy"))
@@ -48,11 +51,13 @@ public class ShurikenBehavior : ProjectileBehavior
                     if (other != null){
                         // get BaseEnemy
                         var b = other.parent;
-                        // Shuriken is destroyed after the first enemy hit. The parent is not
-                        // null-checked here, unlike in ArrowBehavior.
+                        // Shuriken is destroyed after the first enemy hit, and what lies
+                        // behind it is not hit. The parent is not null-checked here, unlike in
+                        // ArrowBehavior.
                         b.gameObject.SendMessage("ProjectileCollision", this);
 
                         Destroy(gameObject);
+                        break;
 
                     }
                 }
@@ -77,17 +82,17 @@ public class ShurikenBehavior : ProjectileBehavior
                     }
                     else if (direction.y < -.71f)
                     {
-                        // Unlike ArrowBehavior, negative y calls North and positive y calls South.
-                        other.parent.OnEnemyProjectileCollisionEnterNorth(this);
+                        other.parent.OnEnemyProjectileCollisionEnterSouth(this);
                     }
                     else if (direction.y > .71f)
                     {
-                        other.parent.OnEnemyProjectileCollisionEnterSouth(this);
+                        other.parent.OnEnemyProjectileCollisionEnterNorth(this);
                     }
 
                 } else if (a.collider.gameObject.tag.Equals("Neutral"))
                 {
                     Destroy(gameObject);
+                    break;
                 }
             }
         }

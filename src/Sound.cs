@@ -468,18 +468,21 @@ public class Sound : MonoBehaviour {
 		public IEnumerator changeMusic(Music music) {
 				Sound sound = getInstance();
 				stopMusic();
+				// The group asked for counts as playing during the wait, so asking for it again
+				// does not start it twice, and a later request or a stop replaces it.
+				sound.groupPlaying = music;
 				// The wait gives adjustVolumes time to fade the old track before the new one
 				// starts.
 				yield return new WaitForSeconds(sound.delay);
-				sound.StartCoroutine(sound.playMusicGroup(music));
+				if(sound.groupPlaying == music)
+						sound.StartCoroutine(sound.playMusicGroup(music));
 		}
 
 		public IEnumerator fadeOutQuick(AudioSource source) {
-				// Example: volume 0.5 gives 50 steps of 10 ms, but the first step writes 1.0, so
-				// the volume jumps before falling.
+				// Example: volume 0.5 gives 50 steps of 10 ms, falling by 0.01 each.
 				int loops = Mathf.RoundToInt(source.volume * 100);
 				while(loops > 0) {
-						source.volume = (loops) * 0.02f;
+						source.volume = (loops) * 0.01f;
 						yield return new WaitForSeconds(0.01f);
 						loops--;
 				}
@@ -493,7 +496,7 @@ public class Sound : MonoBehaviour {
 				int index;
 				sound.getBgmClip(music, out clip, out index);
 				if(clip == null) {
-						yield return null;
+						yield break;
 				}
 				AudioSource mxSourceLocal;
 				AudioSource mxSecSourceLocal;

@@ -68,9 +68,8 @@ public class TileData : Util
 		        dad.SetActive(true);
             }
 
-            // In a boss room every entry must carry BigBoss. A destroyed entry is skipped by the
-            // null check, but this line still runs and fails for it.
-            if(bossRoom)
+            // In a boss room every entry must carry BigBoss. A destroyed entry is skipped.
+            if(bossRoom && dad != null)
             {
                 dad.GetComponent<BigBoss>().prevAlert = false;
             }

@@ -10,7 +10,7 @@ public class Util : MonoBehaviour
     protected static PlayerController player;
     protected static MainCameraBehavior mainCamera;
 
-    protected static bool paused;
+    protected internal static bool paused;
     protected static bool cinimaticPause;
 
     protected static bool slowmo;
@@ -132,12 +132,12 @@ public class Util : MonoBehaviour
     /// <param name="p"></param>
     public void PauseGameState(bool p)
     {
-        // Sets the shared paused flag that AOE FixedUpdate checks. The player calls always pass
-        // false, whatever p is.
+        // Sets the shared paused flag that AOE FixedUpdate checks, and pauses or resumes the
+        // player's animation and controls with it.
         paused = p;
-        player.animScript.Pause(false);
+        player.animScript.Pause(p);
 
-        player.PlayerPause(false);
+        player.PlayerPause(p);
     }
 
     /// <summary>

@@ -17,6 +17,7 @@ public class WarriorRefresh : MonoBehaviour
 	public WarriorController wc;
 	
 	private GUIStyle currentStyle = null;
+	private Texture2D blankTexture;
 	
 	private float offsetx = 0;
 	private float offsety = 0;
@@ -42,6 +43,7 @@ public class WarriorRefresh : MonoBehaviour
  		barLength3_red = originalBarLength;
 		
 		currentColor = new Color(0,1.0f,0,1.0f);
+		blankTexture = new Texture2D(1,1);
 	}
 	
 	// Update is called once per frame
@@ -80,18 +82,18 @@ public class WarriorRefresh : MonoBehaviour
 		InitStyles();
 		GUI.color = new Color(0,0,0,0.75f);
 		// Backdrop covers the icon column plus the 255-wide bar area for all three rows.
-		GUI.DrawTexture(new Rect(barx-swordIcon.width/6f-5, bary + 30, 255+swordIcon.width/6f, 60), new Texture2D(1,1));
+		GUI.DrawTexture(new Rect(barx-swordIcon.width/6f-5, bary + 30, 255+swordIcon.width/6f, 60), blankTexture);
 		// Sword and arrow rows, icons included, are drawn only while their bar is above 1.
 		if (barLength1-1 > 0) 
 		{
 			GUI.color = Color.red;
-			GUI.DrawTexture(new Rect(barx, bary + 30, Mathf.Clamp(barLength1_red, 5f, 245f),12), new Texture2D(1,1));
+			GUI.DrawTexture(new Rect(barx, bary + 30, Mathf.Clamp(barLength1_red, 5f, 245f),12), blankTexture);
 			GUI.color = Color.white;
 			GUI.Box(new Rect(barx, bary + 30, Mathf.Clamp(barLength1, 5f, 245f),12), " ",currentStyle);
 			GUI.DrawTexture(new Rect(barx-swordIcon.width/6f, bary + 30, swordIcon.width/6f, swordIcon.height/6f), swordIcon);
 		}
 		GUI.color = Color.red;
-		GUI.DrawTexture(new Rect(barx, bary + 50, Mathf.Clamp(barLength2_red, 5f, 245f),12), new Texture2D(1,1));
+		GUI.DrawTexture(new Rect(barx, bary + 50, Mathf.Clamp(barLength2_red, 5f, 245f),12), blankTexture);
 		GUI.color = Color.white;
 		if (barLength2-1 > 0) 
 		{
@@ -101,7 +103,7 @@ public class WarriorRefresh : MonoBehaviour
 		if (barLength3-1 > 0) 
 		{
 			GUI.color = Color.red;
-			GUI.DrawTexture(new Rect(barx, bary + 70, Mathf.Clamp(barLength3_red, 5f, 245f),12), new Texture2D(1,1));
+			GUI.DrawTexture(new Rect(barx, bary + 70, Mathf.Clamp(barLength3_red, 5f, 245f),12), blankTexture);
 			GUI.color = Color.white;
 			GUI.Box(new Rect(barx, bary + 70, Mathf.Clamp(barLength3, 5f, 245f),12), " ",currentStyle);
 			GUI.DrawTexture(new Rect(barx-swordIcon.width/6f, bary + 70, swordIcon.width/6f, swordIcon.height/6f), arrowIcon);
@@ -109,10 +111,10 @@ public class WarriorRefresh : MonoBehaviour
 		GUI.color = Color.white;
 		// Tick marks at 0, a third, two thirds and near the end of the 255 bar line up with the
 		// three sword charges.
-		GUI.DrawTexture(new Rect(barx, bary + 80, 2,10), new Texture2D(1,1));
-		GUI.DrawTexture(new Rect(barx +originalBarLength/3, bary + 80, 2,10), new Texture2D(1,1));
-		GUI.DrawTexture(new Rect(barx+(2*originalBarLength)/3, bary + 80, 2,10), new Texture2D(1,1));
-		GUI.DrawTexture(new Rect(barx + originalBarLength-10, bary + 80, 2,10), new Texture2D(1,1));
+		GUI.DrawTexture(new Rect(barx, bary + 80, 2,10), blankTexture);
+		GUI.DrawTexture(new Rect(barx +originalBarLength/3, bary + 80, 2,10), blankTexture);
+		GUI.DrawTexture(new Rect(barx+(2*originalBarLength)/3, bary + 80, 2,10), blankTexture);
+		GUI.DrawTexture(new Rect(barx + originalBarLength-10, bary + 80, 2,10), blankTexture);
 	}
 	
 	public void depletebar(int barIndex)
@@ -158,8 +160,10 @@ public class WarriorRefresh : MonoBehaviour
 	
 	private void InitStyles()
 	{
+		// Built once; later GUI calls reuse the style and its 2x2 texture.
+		if (currentStyle != null)
+			return;
 		currentStyle = new GUIStyle( GUI.skin.box );
-		// A new 2x2 texture is built on every GUI call.
 		currentStyle.normal.background = MakeTex( 2, 2, currentColor);
 	}
 	

@@ -174,7 +174,39 @@ public class BossTests : GameTest
         Assert.Equal(0, Vector3.Distance(new Vector3(90, -120, 0), rock.transform.position), 3);
         Assert.Equal(rock.transform.position, shadow.transform.position);
         Assert.Equal(7, Player.health);
+
+        // The landed rock and its shadow stay until the rock's animation turns invisible.
+        GameObject rockObject = rock.gameObject;
+        Assert.True(shadow != null);
+        Host.Step(100);
+        Assert.True(rockObject == null);
         Assert.True(shadow == null);
+    }
+
+    [Fact]
+    public void BossRoomLoadsItsBossReadyToPlanAgainAndSkipsADestroyedEntry()
+    {
+        BigBoss boss = null;
+        GameObject gone = null;
+        TileData room = null;
+        Host.Build(() =>
+        {
+            boss = Make("Earth Boss", Vector3.zero).AddComponent<BigBoss>();
+            gone = Make("Second Boss", new Vector3(100, 0, 0)).AddComponent<BigBoss>().gameObject;
+            room = Make("Boss Room", Vector3.zero).AddComponent<TileData>();
+            room.bossRoom = true;
+            room.EnemyList = new[] { boss.gameObject, gone };
+            room.ToggleTiles = new GameObject[0];
+        });
+        Host.Step();
+        Assert.False(boss.gameObject.activeSelf);
+        boss.prevAlert = true;
+        Object.Destroy(gone);
+        Host.Step();
+
+        room.LoadTile();
+        Assert.True(boss.gameObject.activeSelf);
+        Assert.False(boss.prevAlert);
     }
 
     [Fact]

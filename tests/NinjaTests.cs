@@ -209,13 +209,14 @@ public class NinjaTests : GameTest
     [Fact]
     public void ShurikenFliesTheWayTheNinjaFacesAndHurtsTheEnemyItMeets()
     {
-        BasicKnight knight = null;
-        var ninja = Scene(() => knight = Knight(new Vector3(-60, 0, 0)));
+        BasicKnight knight = null, beside = null;
+        // A second knight stands in the same line: the shuriken hurts only one of them.
+        var ninja = Scene(() => { knight = Knight(new Vector3(-60, 0, 0)); beside = Knight(new Vector3(-60, 5, 0)); });
         Host.Step();
         Press("a");
         Press("l");
         Host.Step(10);
-        Assert.Equal(2, knight.health);
+        Assert.Equal(5, knight.health + beside.health);
         Assert.Equal(0, Count("Shuriken(Clone)"));
     }
 
@@ -251,5 +252,12 @@ public class NinjaTests : GameTest
         Host.Step(15);
         Assert.True(second == null);
         Assert.Equal(9, ninja.health);
+
+        // While the game is paused an arrow in flight stands still.
+        var third = (ArrowBehavior)Object.Instantiate(arrow, new Vector3(0, 60, 0), Quaternion.AngleAxis(180, Vector3.forward));
+        Press("escape");
+        Vector3 at = third.transform.position;
+        Host.Step(10);
+        Assert.Equal(at, third.transform.position);
     }
 }

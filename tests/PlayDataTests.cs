@@ -26,6 +26,10 @@ public class PlayDataTests : GameTest
     public void ClassifyPlayerNamesTheLeadingWeaponOrBalanced()
     {
         DataInfoHolder data = DataInfoHolder.Instance;
+        // No weapon used yet: nothing to classify.
+        data.classifyPlayer();
+        Assert.True(data.GamePlanInference.isEmpty());
+
         data.updateWeaponPreference("arrow", 3);
         data.classifyPlayer();
         Assert.Equal("arrow", data.GamePlanInference.peek().getValue());

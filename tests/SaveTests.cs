@@ -16,7 +16,7 @@ public class SaveTests : GameTest
     static string Slot(string name, string playerClass, string location, string data)
     {
         return "<savefile><playername>" + name + "</playername><playerclass>" + playerClass + "</playerclass><location>"
-            + location + "</location><data>" + data + "</data></savefile>";
+            + location + "</location>" + (data == null ? "" : "<data>" + data + "</data>") + "</savefile>";
     }
 
     /// <summary>A hidden warrior as the save menu's scene holds it, with its bars, sprite and arrow.</summary>
@@ -65,14 +65,14 @@ public class SaveTests : GameTest
     }
 
     /// <summary>
-    /// Save file: slot 0 Ayla the Warrior at the Bridge, slot 1 empty, slot 2 Bo the Ninja. The camera sits
+    /// Save file: slot 0 Ayla the Warrior at the Bridge, slot 1 empty with no data, slot 2 Bo the Ninja. The camera sits
     /// at the origin; slots are at y 100, 0, -100 with their Clear buttons at x 150; class icons at
     /// x -100 (Warrior) and 100 (Ninja).
     /// </summary>
     void BuildSaveMenuScene()
     {
         File.WriteAllText(SaveFile, "<savefiles>" + Slot("Ayla", "Warrior", "Bridge", "<weapon><sword>7</sword><arrow>2</arrow></weapon>")
-            + Slot("", "", "", "") + Slot("Bo", "Ninja", "Blacksmith", "<weapon><sword>1</sword></weapon>") + "</savefiles>");
+            + Slot("", "", "", null) + Slot("Bo", "Ninja", "Blacksmith", "<weapon><sword>1</sword></weapon>") + "</savefiles>");
         Host.Build(() =>
         {
             GameObject camera = MenuTests.MakeSoundAndCamera();
@@ -222,6 +222,16 @@ public class SaveTests : GameTest
         Assert.True(saveIcon.activeSelf);
         Host.Step(10);
         Assert.False(saveIcon.activeSelf);
+
+        // A later save to another slot keeps what the first one wrote.
+        warrior.saveFileID = 2;
+        Host.Hold("space");
+        Host.Step();
+        Host.Release("space");
+        saved = SavedSlots();
+        Assert.Equal("Well", saved[0]["location"].InnerText);
+        Assert.Equal("3", saved[0]["data"]["weapon"]["arrow"].InnerText);
+        Assert.Equal("Ayla", saved[2]["playername"].InnerText);
     }
 
     [Fact]

@@ -54,6 +54,15 @@ public class SoundTests : GameTest
         Host.Step(100);
         Assert.Equal(0.8f, MusicSource("dungeon").volume, 2);
         Assert.Equal(Music.DUNGEON_EARTH, Sound.getMusicPlaying());
+
+        // A group asked for during another change's delay replaces it: the first never starts.
+        Sound.playMusic(Music.MAIN_TITLE);
+        Host.Step(10);
+        Sound.playMusic(Music.DUNGEON_EARTH);
+        Host.Step(150);
+        Assert.Null(MusicSource("title"));
+        Assert.NotNull(MusicSource("dungeon"));
+        Assert.Equal(Music.DUNGEON_EARTH, Sound.getMusicPlaying());
     }
 
     [Fact]

@@ -11,7 +11,7 @@ namespace Assets.MelsalioAssets.Scripts.Data {
 /// singleton.
 /// </summary>
 public class XMLReader : Util {
-    TextAsset PlayerDataFile = Resources.Load("SaveData") as TextAsset;
+    TextAsset PlayerDataFile;
     private static DataInfoHolder dataCollector;
     static XMLReader single;
 
@@ -99,14 +99,15 @@ public class XMLReader : Util {
         xmlDoc.XmlResolver = null;
         PlayerDataFile = Resources.Load("SaveData") as TextAsset;
 
-        // The Resources copy is parsed first, then replaced by the file on disk at the next Load.
-        // The disk file is the one whose content is used. If the resource is missing,
+        // The Resources copy is parsed first, then replaced by the file on disk when there is one
+        // (a built player has no Resources folder on disk). If the resource is missing,
         // PlayerDataFile is null and this line throws.
         xmlDoc.LoadXml(PlayerDataFile.text);
 
         string filepath = Application.dataPath + "/Resources/SaveData.txt";
         
-        xmlDoc.Load(filepath);
+        if (File.Exists(filepath))
+            xmlDoc.Load(filepath);
 
         // The order of savefile elements defines the save file ID that is used by LoadPlayerData
         // and WriteData.
@@ -150,7 +151,10 @@ public class XMLReader : Util {
 
         string filepath = Application.dataPath + "/Resources/SaveData.txt";
         
-        xmlDoc.Load(filepath);
+        if (File.Exists(filepath))
+            xmlDoc.Load(filepath);
+        else
+            xmlDoc.LoadXml(PlayerDataFile.text);
 
         XmlNodeList nodeList = xmlDoc.GetElementsByTagName("savefile");
 
@@ -223,7 +227,7 @@ public class XMLReader : Util {
     /// <summary>
     /// Rewrites the whole save file. Slot fileID takes the given name, class and location plus the
     /// live stats from DataInfoHolder. Every other slot is copied from the nodes read by
-    /// GetSaveData.
+    /// GetSaveData, or by the last save.
     /// </summary>
     public void WriteData(int fileID, string PlayerName, string LocationName, string PlayerClass) {
         string filepath = Application.dataPath + "/Resources/SaveData.txt";
@@ -238,8 +242,8 @@ public class XMLReader : Util {
             xmlDoc.Load(filepath);
             XmlElement savesRoot = xmlDoc.DocumentElement;
 
-            // Clears the root after loading, so the new content comes only from saveFilesList and
-            // not from what is on disk now.
+            // Clears the root after loading, so the new content comes only from saveFilesList,
+            // which holds what was last read or written.
             savesRoot.RemoveAll();
 
             int index = 0;
@@ -548,9 +552,9 @@ public class XMLReader : Util {
                 if (newlocationEl != null)
                     saveRoot.AppendChild(newlocationEl);
 
-                // For a slot other than fileID with no data element, dataElement is still null
-                // here.
-                saveRoot.AppendChild(dataElement);
+                // A slot other than fileID with no data element is written without one.
+                if (dataElement != null)
+                    saveRoot.AppendChild(dataElement);
                 savesRoot.AppendChild(saveRoot);
                 index++;     
             }
@@ -564,6 +568,8 @@ public class XMLReader : Util {
             savesRoot.AppendChild(datahandler);
 
             xmlDoc.Save(filepath);
+            // The next save rebuilds the other slots from what was just written.
+            saveFilesList = xmlDoc.GetElementsByTagName("savefile");
 
             // Reloads the resource after saving. Whether the new content shows up here depends on
             // how Unity serves Resources at runtime.

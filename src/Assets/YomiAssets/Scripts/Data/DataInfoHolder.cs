@@ -122,8 +122,10 @@ namespace Assets.YomiAssets.Scripts.Data
 		{
 			string newestDesignation;
 
-			// Throws if WeaponPreference is empty, because player1WeaponPref is then null.
+			// With no weapon use recorded yet there is nothing to classify.
 			Bucket<string> player1WeaponPref = WeaponPreference.remove();
+			if (player1WeaponPref == null)
+				return;
 			Bucket<string> player2WeaponPref = WeaponPreference.remove();
 			// Re-adding with the saved count restores the bucket, since remove took it out of the
 			// heap.
