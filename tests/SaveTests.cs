@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Xml;
+using Assets.MelsalioAssets.Scripts.Data;
 using Assets.YomiAssets.Scripts.Data;
 using UnityEngine;
 using Xunit;
@@ -203,6 +204,7 @@ public class SaveTests : GameTest
         Host.Release("3");
         Assert.False(saveIcon.activeSelf);
 
+        DataInfoHolder.Instance.updateDeathTracking(new System.Collections.Generic.List<string> { "Earth Boss" });
         Host.Hold("space");
         Host.Step();
         Host.Release("space");
@@ -217,6 +219,9 @@ public class SaveTests : GameTest
         Assert.Equal(before[1], Content(saved[1]));
         Assert.Equal(before[2], Content(saved[2]));
         Assert.Equal(2, DataInfoHolder.Instance.WeaponPreference.getSize());
+        DataInfoHolder.Instance.ReInit();
+        XMLReader.Instance.LoadPlayerData(0);
+        Assert.Equal("Earth Boss", DataInfoHolder.Instance.DeathTracking.peek().getValue());
 
         Host.Step(55);
         Assert.True(saveIcon.activeSelf);

@@ -193,7 +193,7 @@ public class XMLReader : Util {
                             } else if (VDnode.Name.Equals("deathtracking")) {
                                 XmlNodeList deathList = VDnode.ChildNodes;
                                 foreach (XmlNode deathNode in deathList) {
-                                    dataCollector.DeathTracking.add(deathNode.Name, int.Parse(deathNode.InnerText));
+                                    dataCollector.DeathTracking.add(XmlConvert.DecodeName(deathNode.Name), int.Parse(deathNode.InnerText));
                                 }
                             } else if (VDnode.Name.Equals("gameplan")) {
                                 XmlNodeList gamePlanList = VDnode.ChildNodes;
@@ -435,7 +435,8 @@ public class XMLReader : Util {
                     increment = 0;
                     while (!dataCollector.DeathTracking.isEmpty()) {
                         Bucket<string> thisBucket = dataCollector.DeathTracking.remove();
-                        XmlElement newdeathNode = xmlDoc.CreateElement(thisBucket.getValue());
+                        // Enemy names such as "Earth Boss" are not XML names, so they are encoded.
+                        XmlElement newdeathNode = xmlDoc.CreateElement(XmlConvert.EncodeLocalName(thisBucket.getValue()));
                         newdeathNode.InnerText = "" + thisBucket.getData();
 
                         stuff[increment] = thisBucket;
