@@ -50,14 +50,14 @@ public class AOE : Util {
     protected void DamageArea()
     {
 
-        Collider2D[] ob = Physics2D.OverlapAreaAll(new Vector2(this.gameObject.transform.position.x - width / 2, this.gameObject.transform.position.y - height / 2),
+        Collider2D[] colliders = Physics2D.OverlapAreaAll(new Vector2(this.gameObject.transform.position.x - width / 2, this.gameObject.transform.position.y - height / 2),
                                                    new Vector2(this.gameObject.transform.position.x + width / 2, this.gameObject.transform.position.y + height / 2));
 
-        foreach (var other in ob)
+        foreach (var other in colliders)
         {
             if (other.gameObject.tag.Equals("Player"))
             {
-                var ree = other.GetComponent<PlayerHitboxHandler>();
+                var playerHitbox = other.GetComponent<PlayerHitboxHandler>();
                 // Direction points from the player to the attacker. The ±0.03 dead zone sends
                 // almost any off-axis hit to West/East; North/South apply only when x is nearly
                 // zero.
@@ -65,19 +65,19 @@ public class AOE : Util {
 
                 if (direction.x < -.03f)
                 {
-                    ree.parent.OnEnemyWeaponCollisionEnterWest(parent, damage);
+                    playerHitbox.parent.OnEnemyWeaponCollisionEnterWest(parent, damage);
                 }
                 else if (direction.x > .03f)
                 {
-                    ree.parent.OnEnemyWeaponCollisionEnterEast(parent, damage);
+                    playerHitbox.parent.OnEnemyWeaponCollisionEnterEast(parent, damage);
                 }
                 else if (direction.y < -.03f)
                 {
-                    ree.parent.OnEnemyWeaponCollisionEnterSouth(parent, damage);
+                    playerHitbox.parent.OnEnemyWeaponCollisionEnterSouth(parent, damage);
                 }
                 else if (direction.y > .03f)
                 {
-                    ree.parent.OnEnemyWeaponCollisionEnterNorth(parent, damage);
+                    playerHitbox.parent.OnEnemyWeaponCollisionEnterNorth(parent, damage);
                 }
 
                 // No more damage is dealt; the GameObject stays until its animation reaches

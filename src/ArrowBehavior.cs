@@ -53,12 +53,12 @@ public class ArrowBehavior : ProjectileBehavior
                     if (other != null)
                     {
                         // get BaseEnemy
-                        var b = other.parent;
-                        if (b != null)
+                        var baseEnemy = other.parent;
+                        if (baseEnemy != null)
                         {
                             // Player arrows only notify the enemy through SendMessage; unlike the
                             // shuriken, the arrow is not destroyed on hitting an enemy.
-                            b.gameObject.SendMessage("ProjectileCollision", this);
+                            baseEnemy.gameObject.SendMessage("ProjectileCollision", this);
                         }
                     }
                 }

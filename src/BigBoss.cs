@@ -58,7 +58,7 @@ public class BigBoss : BaseEnemy {
 	public GameObject DefeatAnimation;
 	public GUIText DefeatedText;
 
-	private BossHealth bshlth;
+	private BossHealth bossHealth;
 
 	/// <summary>
 	/// Starting recovery past its duration allows an immediate first attack; dataCollector is a
@@ -67,7 +67,7 @@ public class BigBoss : BaseEnemy {
 	void Start () {
 		recoveryTimer = recoveryDuration + 1;
 		dataCollector = DataInfoHolder.Instance;
-		bshlth = GetComponent<BossHealth>();
+		bossHealth = GetComponent<BossHealth>();
 	}
 
 	void FixedUpdate(){
@@ -463,7 +463,7 @@ public class BigBoss : BaseEnemy {
 	public override void healthChange(int healthDamage, int armorDamage){
 		Sound.playEffect(SoundEffect.SWORD_SLASH);
 		base.healthChange(healthDamage, armorDamage);
-		bshlth.adjustCurrentHealth();
+		bossHealth.adjustCurrentHealth();
 	}
 	//Knockback and hitstun information for the enemy type
 	protected override void InitializeStun(){

@@ -39,7 +39,7 @@ public class MainMenuGUI : MonoBehaviour
 
     public int slideshowSpeed = 100;
 
-    private int tempSlideShowCounter;
+    private int slideshowCounter;
     private int slideshowImageNum;
     private float lastFrame;
     private int countDownTimer;
@@ -58,7 +58,7 @@ public class MainMenuGUI : MonoBehaviour
     void Start()
     {
         sound = Sound.getInstance();
-        tempSlideShowCounter = slideshowSpeed;
+        slideshowCounter = slideshowSpeed;
     }
 
     // Update is called once per frame
@@ -107,11 +107,11 @@ public class MainMenuGUI : MonoBehaviour
             // the next image is shown.
             if (lastFrame < Time.frameCount)
             {
-                tempSlideShowCounter--;
+                slideshowCounter--;
             }
-            if (tempSlideShowCounter <= 0)
+            if (slideshowCounter <= 0)
             {
-                tempSlideShowCounter = slideshowSpeed;
+                slideshowCounter = slideshowSpeed;
                 if (slideshowImageNum < slideshow.Length - 1)
                 {
                     slideshowImageNum++;

@@ -27,8 +27,8 @@ public class SaveGameSelection : SelectionIcon
     {
         xmlReader = XMLReader.Instance;
         highlight = this.gameObject.GetComponentInChildren<GUITexture>();
-        GUIText[] assemblyTexts = this.gameObject.GetComponentsInChildren<GUIText>();
-        foreach (GUIText t in assemblyTexts)
+        GUIText[] allGUITexts = this.gameObject.GetComponentsInChildren<GUIText>();
+        foreach (GUIText t in allGUITexts)
         {
             if (t.gameObject.CompareTag("PlayerNameText"))
             {

@@ -37,32 +37,32 @@ public class SavePointManager : Util
         {
             if (SavePointList.ContainsKey(input))
             {
-                var temp = SavePointList[input];
+                var savePoint = SavePointList[input];
                 // Loads the room's toggle tiles before the player is moved there.
-                temp.SpawnTile.LoadEnvironment();
-                player.transform.position = temp.SpawnPoint.transform.position;
-                player.checkPoint = temp;
+                savePoint.SpawnTile.LoadEnvironment();
+                player.transform.position = savePoint.SpawnPoint.transform.position;
+                player.checkPoint = savePoint;
                 // The camera takes the spawn x and y but keeps its own z, so its depth never
                 // changes.
-                mainCamera.transform.position = new Vector3(temp.SpawnPoint.transform.position.x, temp.SpawnPoint.transform.position.y, mainCamera.transform.position.z);
+                mainCamera.transform.position = new Vector3(savePoint.SpawnPoint.transform.position.x, savePoint.SpawnPoint.transform.position.y, mainCamera.transform.position.z);
                 return;
             }
             else
             {
-                var temp = SavePointList[defaultStartingPoint];
-                temp.SpawnTile.LoadEnvironment();
-                player.transform.position = temp.SpawnPoint.transform.position;
-                mainCamera.transform.position = new Vector3(temp.SpawnPoint.transform.position.x, temp.SpawnPoint.transform.position.y, mainCamera.transform.position.z);
-                player.checkPoint = temp;
+                var savePoint = SavePointList[defaultStartingPoint];
+                savePoint.SpawnTile.LoadEnvironment();
+                player.transform.position = savePoint.SpawnPoint.transform.position;
+                mainCamera.transform.position = new Vector3(savePoint.SpawnPoint.transform.position.x, savePoint.SpawnPoint.transform.position.y, mainCamera.transform.position.z);
+                player.checkPoint = savePoint;
             }
         }
         else
         {
-            var temp = SavePointList[defaultStartingPoint];
-            temp.SpawnTile.LoadEnvironment();
-            player.transform.position = temp.SpawnPoint.transform.position;
-            mainCamera.transform.position = new Vector3(temp.SpawnPoint.transform.position.x, temp.SpawnPoint.transform.position.y, mainCamera.transform.position.z);
-            player.checkPoint = temp;
+            var savePoint = SavePointList[defaultStartingPoint];
+            savePoint.SpawnTile.LoadEnvironment();
+            player.transform.position = savePoint.SpawnPoint.transform.position;
+            mainCamera.transform.position = new Vector3(savePoint.SpawnPoint.transform.position.x, savePoint.SpawnPoint.transform.position.y, mainCamera.transform.position.z);
+            player.checkPoint = savePoint;
         }
     }
 
@@ -70,8 +70,8 @@ public class SavePointManager : Util
     /// Dictionary.Add throws on a duplicate name, so each save point name may be registered only
     /// once.
     /// </summary>
-    public void addToList(string a,GameSaveObject b)
+    public void addToList(string savePointName,GameSaveObject savePoint)
     {
-        SavePointList.Add(a, b);
+        SavePointList.Add(savePointName, savePoint);
     }
 }

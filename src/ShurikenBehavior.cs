@@ -50,11 +50,11 @@ public class ShurikenBehavior : ProjectileBehavior
                     var other = a.collider.gameObject.GetComponent<EnemyHitbox>();
                     if (other != null){
                         // get BaseEnemy
-                        var b = other.parent;
+                        var baseEnemy = other.parent;
                         // Shuriken is destroyed after the first enemy hit, and what lies
                         // behind it is not hit. The parent is not null-checked here, unlike in
                         // ArrowBehavior.
-                        b.gameObject.SendMessage("ProjectileCollision", this);
+                        baseEnemy.gameObject.SendMessage("ProjectileCollision", this);
 
                         Destroy(gameObject);
                         break;

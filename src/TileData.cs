@@ -20,11 +20,11 @@ public class TileData : Util
         // spawnLocations is indexed the same as EnemyList; UnloadTile depends on that to reset
         // positions.
         spawnLocations = new Vector3[EnemyList.Length];
-		foreach (var dad in EnemyList) 
+		foreach (var enemy in EnemyList) 
 		{
 		    debugcount++;
-            spawnLocations[counter] = dad.transform.position;
-			dad.SetActive (false);
+            spawnLocations[counter] = enemy.transform.position;
+			enemy.SetActive (false);
 		    counter++;
 		}
 	    // Rooms start unloaded: enemies off, toggle tiles off.
@@ -61,17 +61,17 @@ public class TileData : Util
 
     public void LoadTile()
     {
-		foreach (var dad in EnemyList) 
+		foreach (var enemy in EnemyList) 
 		{
-		    if (dad != null)
+		    if (enemy != null)
 		    {
-		        dad.SetActive(true);
+		        enemy.SetActive(true);
             }
 
             // In a boss room every entry must carry BigBoss. A destroyed entry is skipped.
-            if(bossRoom && dad != null)
+            if(bossRoom && enemy != null)
             {
-                dad.GetComponent<BigBoss>().prevAlert = false;
+                enemy.GetComponent<BigBoss>().prevAlert = false;
             }
             
 		}

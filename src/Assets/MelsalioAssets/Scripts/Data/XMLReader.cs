@@ -15,7 +15,7 @@ public class XMLReader : Util {
     private static DataInfoHolder dataCollector;
     static XMLReader single;
 
-    XmlNodeList saveFilesList;
+    XmlNodeList saveFileNodes;
 
     public List<Dictionary<string, string>> saveFileList = new List<Dictionary<string, string>>();
 
@@ -138,7 +138,7 @@ public class XMLReader : Util {
 
         // Kept so WriteData can rebuild the other slots from these nodes. If this method has never
         // run, this field is null.
-        saveFilesList = nodeList;
+        saveFileNodes = nodeList;
     }
 
     /// <summary>
@@ -173,14 +173,14 @@ public class XMLReader : Util {
 
                         XmlNodeList dataList = childNode.ChildNodes;
 
-                        foreach (XmlNode VDnode in dataList) {
-                            if (VDnode.Name.Equals("weapon")) {
-                                XmlNodeList weaponList = VDnode.ChildNodes;
+                        foreach (XmlNode dataNode in dataList) {
+                            if (dataNode.Name.Equals("weapon")) {
+                                XmlNodeList weaponList = dataNode.ChildNodes;
                                 foreach (XmlNode weaponNode in weaponList) {
-                                    int temp;
+                                    int count;
                                     // A weapon value that is not a number is stored as 0. The
                                     // other sets use int.Parse and throw on such text instead.
-                                    int.TryParse(weaponNode.InnerText, out temp);
+                                    int.TryParse(weaponNode.InnerText, out count);
 
                                     if (dataCollector.WeaponPreference == null) {
                                         // Only the weapon set is checked for null. The other sets
@@ -188,30 +188,30 @@ public class XMLReader : Util {
                                         dataCollector.ReInit();
                                     }
 
-                                    dataCollector.WeaponPreference.add(weaponNode.Name, temp);
+                                    dataCollector.WeaponPreference.add(weaponNode.Name, count);
                                 }
-                            } else if (VDnode.Name.Equals("deathtracking")) {
-                                XmlNodeList deathList = VDnode.ChildNodes;
+                            } else if (dataNode.Name.Equals("deathtracking")) {
+                                XmlNodeList deathList = dataNode.ChildNodes;
                                 foreach (XmlNode deathNode in deathList) {
                                     dataCollector.DeathTracking.add(XmlConvert.DecodeName(deathNode.Name), int.Parse(deathNode.InnerText));
                                 }
-                            } else if (VDnode.Name.Equals("gameplan")) {
-                                XmlNodeList gamePlanList = VDnode.ChildNodes;
+                            } else if (dataNode.Name.Equals("gameplan")) {
+                                XmlNodeList gamePlanList = dataNode.ChildNodes;
                                 foreach (XmlNode gameplanNode in gamePlanList) {
                                     dataCollector.GamePlanInference.add(gameplanNode.Name, int.Parse(gameplanNode.InnerText));
                                 }
-                            } else if (VDnode.Name.Equals("skilleddefense")) {
-                                XmlNodeList skilledDeflectList = VDnode.ChildNodes;
+                            } else if (dataNode.Name.Equals("skilleddefense")) {
+                                XmlNodeList skilledDeflectList = dataNode.ChildNodes;
                                 foreach (XmlNode skilledDeflectNode in skilledDeflectList) {
                                     dataCollector.SkilledDefense.add(skilledDeflectNode.Name, int.Parse(skilledDeflectNode.InnerText));
                                 }
-                            } else if (VDnode.Name.Equals("defensiveaccuracy")) {
-                                XmlNodeList defenseAccuracyList = VDnode.ChildNodes;
+                            } else if (dataNode.Name.Equals("defensiveaccuracy")) {
+                                XmlNodeList defenseAccuracyList = dataNode.ChildNodes;
                                 foreach (XmlNode defenseAccuracyNode in defenseAccuracyList) {
                                     dataCollector.DefensiveAccuracy.add(defenseAccuracyNode.Name, int.Parse(defenseAccuracyNode.InnerText));
                                 }
-                            } else if (VDnode.Name.Equals("damageratio")) {
-                                XmlNodeList damageRatioList = VDnode.ChildNodes;
+                            } else if (dataNode.Name.Equals("damageratio")) {
+                                XmlNodeList damageRatioList = dataNode.ChildNodes;
                                 foreach (XmlNode damageRatioNode in damageRatioList) {
                                     dataCollector.DamageRatio.add(damageRatioNode.Name, int.Parse(damageRatioNode.InnerText));
                                 }
@@ -242,12 +242,12 @@ public class XMLReader : Util {
             xmlDoc.Load(filepath);
             XmlElement savesRoot = xmlDoc.DocumentElement;
 
-            // Clears the root after loading, so the new content comes only from saveFilesList,
+            // Clears the root after loading, so the new content comes only from saveFileNodes,
             // which holds what was last read or written.
             savesRoot.RemoveAll();
 
             int index = 0;
-            foreach(XmlNode mainNode  in saveFilesList){
+            foreach(XmlNode mainNode  in saveFileNodes){
                 XmlNodeList childList = mainNode.ChildNodes;
 
                 XmlElement saveRoot = xmlDoc.CreateElement("savefile");
@@ -334,11 +334,11 @@ public class XMLReader : Util {
 
                                     XmlNodeList gameplanNodes = dataNode.ChildNodes;
 
-                                    foreach (XmlNode gameplaneNode in gameplanNodes) {
-                                        XmlElement newGambeplanameEl = xmlDoc.CreateElement(gameplaneNode.Name);
-                                        newGambeplanameEl.InnerText = gameplaneNode.InnerText;
+                                    foreach (XmlNode gameplanNode in gameplanNodes) {
+                                        XmlElement newGameplanNameEl = xmlDoc.CreateElement(gameplanNode.Name);
+                                        newGameplanNameEl.InnerText = gameplanNode.InnerText;
 
-                                        gamePlanElement.AppendChild(newGambeplanameEl);
+                                        gamePlanElement.AppendChild(newGameplanNameEl);
                                     }
                                 } else if (dataNode.Name.Equals("skilleddefense")) {
                                     skilledDefenseElement = xmlDoc.CreateElement("skilleddefense");
@@ -407,7 +407,7 @@ public class XMLReader : Util {
                     // remove() empties the set, so each bucket is kept here and added back after
                     // writing. Without this the live stats would be lost after saving. Example: a
                     // set of 3 gives a 3-slot array, and 3 buckets are added back.
-                    Bucket<string>[] stuff = new Bucket<string>[dataCollector.WeaponPreference.getSize()];
+                    Bucket<string>[] savedBuckets = new Bucket<string>[dataCollector.WeaponPreference.getSize()];
 
                     int increment = 0;
                     while (!dataCollector.WeaponPreference.isEmpty()) {
@@ -415,7 +415,7 @@ public class XMLReader : Util {
                         XmlElement newWeaponNameEl = xmlDoc.CreateElement(thisBucket.getValue());
                         newWeaponNameEl.InnerText = "" + thisBucket.getData();
 
-                        stuff[increment] = thisBucket;
+                        savedBuckets[increment] = thisBucket;
 
                         weaponXMLNode.AppendChild(newWeaponNameEl);
 
@@ -423,14 +423,14 @@ public class XMLReader : Util {
                     }
                     dataElement.AppendChild(weaponXMLNode);
 
-                    foreach (Bucket<string> thing in stuff) {
-                        dataCollector.WeaponPreference.add(thing.getValue(), thing.getData());
+                    foreach (Bucket<string> bucket in savedBuckets) {
+                        dataCollector.WeaponPreference.add(bucket.getValue(), bucket.getData());
                     }
 
                     // DEATH TRACKER DATASETS
                     XmlElement deathTrackXMLNode = xmlDoc.CreateElement("deathtracking");
 
-                    stuff = new Bucket<string>[dataCollector.DeathTracking.getSize()];
+                    savedBuckets = new Bucket<string>[dataCollector.DeathTracking.getSize()];
 
                     increment = 0;
                     while (!dataCollector.DeathTracking.isEmpty()) {
@@ -439,7 +439,7 @@ public class XMLReader : Util {
                         XmlElement newdeathNode = xmlDoc.CreateElement(XmlConvert.EncodeLocalName(thisBucket.getValue()));
                         newdeathNode.InnerText = "" + thisBucket.getData();
 
-                        stuff[increment] = thisBucket;
+                        savedBuckets[increment] = thisBucket;
 
                         deathTrackXMLNode.AppendChild(newdeathNode);
 
@@ -447,14 +447,14 @@ public class XMLReader : Util {
                     }
                     dataElement.AppendChild(deathTrackXMLNode);
 
-                    foreach (Bucket<string> thing in stuff) {
-                        dataCollector.DeathTracking.add(thing.getValue(), thing.getData());
+                    foreach (Bucket<string> bucket in savedBuckets) {
+                        dataCollector.DeathTracking.add(bucket.getValue(), bucket.getData());
                     }
 
                     // GAME PLAN INFERENCING DATASETS:
                     XmlElement gamePlanXMLNode = xmlDoc.CreateElement("gameplan");
 
-                    stuff = new Bucket<string>[dataCollector.GamePlanInference.getSize()];
+                    savedBuckets = new Bucket<string>[dataCollector.GamePlanInference.getSize()];
 
                     increment = 0;
                     while (!dataCollector.GamePlanInference.isEmpty()) {
@@ -462,7 +462,7 @@ public class XMLReader : Util {
                         XmlElement newGameplanNode = xmlDoc.CreateElement(thisBucket.getValue());
                         newGameplanNode.InnerText = "" + thisBucket.getData();
 
-                        stuff[increment] = thisBucket;
+                        savedBuckets[increment] = thisBucket;
 
                         gamePlanXMLNode.AppendChild(newGameplanNode);
 
@@ -470,14 +470,14 @@ public class XMLReader : Util {
                     }
                     dataElement.AppendChild(gamePlanXMLNode);
 
-                    foreach (Bucket<string> thing in stuff) {
-                        dataCollector.GamePlanInference.add(thing.getValue(), thing.getData());
+                    foreach (Bucket<string> bucket in savedBuckets) {
+                        dataCollector.GamePlanInference.add(bucket.getValue(), bucket.getData());
                     }
 
                     // SKILLED DEFENSE DATASETS
                     XmlElement skilledDefenseXMLNode = xmlDoc.CreateElement("skilleddefense");
 
-                    stuff = new Bucket<string>[dataCollector.SkilledDefense.getSize()];
+                    savedBuckets = new Bucket<string>[dataCollector.SkilledDefense.getSize()];
 
                     increment = 0;
                     while (!dataCollector.SkilledDefense.isEmpty()) {
@@ -485,7 +485,7 @@ public class XMLReader : Util {
                         XmlElement newSkilledDefNode = xmlDoc.CreateElement(thisBucket.getValue());
                         newSkilledDefNode.InnerText = "" + thisBucket.getData();
 
-                        stuff[increment] = thisBucket;
+                        savedBuckets[increment] = thisBucket;
 
                         skilledDefenseXMLNode.AppendChild(newSkilledDefNode);
 
@@ -493,14 +493,14 @@ public class XMLReader : Util {
                     }
                     dataElement.AppendChild(skilledDefenseXMLNode);
 
-                    foreach (Bucket<string> thing in stuff) {
-                        dataCollector.SkilledDefense.add(thing.getValue(), thing.getData());
+                    foreach (Bucket<string> bucket in savedBuckets) {
+                        dataCollector.SkilledDefense.add(bucket.getValue(), bucket.getData());
                     }
 
                     // DEFENSIVE ACCURACY DATASETS
                     XmlElement defAccXMLNode = xmlDoc.CreateElement("defensiveaccuracy");
 
-                    stuff = new Bucket<string>[dataCollector.DefensiveAccuracy.getSize()];
+                    savedBuckets = new Bucket<string>[dataCollector.DefensiveAccuracy.getSize()];
 
                     increment = 0;
                     while (!dataCollector.DefensiveAccuracy.isEmpty()) {
@@ -508,7 +508,7 @@ public class XMLReader : Util {
                         XmlElement newDefAccNode = xmlDoc.CreateElement(thisBucket.getValue());
                         newDefAccNode.InnerText = "" + thisBucket.getData();
 
-                        stuff[increment] = thisBucket;
+                        savedBuckets[increment] = thisBucket;
 
                         defAccXMLNode.AppendChild(newDefAccNode);
 
@@ -516,14 +516,14 @@ public class XMLReader : Util {
                     }
                     dataElement.AppendChild(defAccXMLNode);
 
-                    foreach (Bucket<string> thing in stuff) {
-                        dataCollector.DefensiveAccuracy.add(thing.getValue(), thing.getData());
+                    foreach (Bucket<string> bucket in savedBuckets) {
+                        dataCollector.DefensiveAccuracy.add(bucket.getValue(), bucket.getData());
                     }
 
                     // DAMAGE RATIO DATASETS
                     XmlElement damageRatioXMLNode = xmlDoc.CreateElement("damageratio");
 
-                    stuff = new Bucket<string>[dataCollector.DamageRatio.getSize()];
+                    savedBuckets = new Bucket<string>[dataCollector.DamageRatio.getSize()];
 
                     increment = 0;
                     while (!dataCollector.DamageRatio.isEmpty()) {
@@ -531,7 +531,7 @@ public class XMLReader : Util {
                         XmlElement newDmgRatioNode = xmlDoc.CreateElement(thisBucket.getValue());
                         newDmgRatioNode.InnerText = "" + thisBucket.getData();
 
-                        stuff[increment] = thisBucket;
+                        savedBuckets[increment] = thisBucket;
 
                         damageRatioXMLNode.AppendChild(newDmgRatioNode);
 
@@ -539,8 +539,8 @@ public class XMLReader : Util {
                     }
                     dataElement.AppendChild(damageRatioXMLNode);
 
-                    foreach (Bucket<string> thing in stuff) {
-                        dataCollector.DamageRatio.add(thing.getValue(), thing.getData());
+                    foreach (Bucket<string> bucket in savedBuckets) {
+                        dataCollector.DamageRatio.add(bucket.getValue(), bucket.getData());
                     }
                 }
 
@@ -570,7 +570,7 @@ public class XMLReader : Util {
 
             xmlDoc.Save(filepath);
             // The next save rebuilds the other slots from what was just written.
-            saveFilesList = xmlDoc.GetElementsByTagName("savefile");
+            saveFileNodes = xmlDoc.GetElementsByTagName("savefile");
 
             // Reloads the resource after saving. Whether the new content shows up here depends on
             // how Unity serves Resources at runtime.
