@@ -53,7 +53,7 @@ public class AOE_Projectile : AOE
                     anim[0].SetBool("Crash", true);
                     anim[0].SetBool("Spin", false);
 
-                    var temp = (GameObject)Instantiate(AssistantEffects, transform.position, Quaternion.identity);
+                    Instantiate(AssistantEffects, transform.position, Quaternion.identity);
                     DamageArea();
                 }
             }

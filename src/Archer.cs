@@ -48,7 +48,7 @@ public class Archer:BaseEnemy{
 					enemyTarget = Util.player.transform.position;
 					inPursuit = false;
 				}else{
-					distance = Vector2.Distance(myNavMeshArea.playerLastSeenPos,(Vector2)gameObject.transform.position);
+					distance = Vector2.Distance(myNavMeshArea.playerLastSeenPos,gameObject.transform.position);
 					enemyTarget = myNavMeshArea.playerLastSeenPos;
 					inPursuit = true;
 				}

@@ -30,8 +30,8 @@ public class ArrowBehavior : ProjectileBehavior
     {
         // Sweeps ahead by this step's move plus 'height', so hits are caught before the move at
         // the end skips past them.
-        RaycastHit2D[] hit = Physics2D.BoxCastAll((Vector2)gameObject.transform.position, new Vector2(width, 1), 0,                                           //<-- using brid(box)cast specify size of collider as first(width of area we want to project onto) and third is the angle. 
-                                               (Vector2)gameObject.transform.up,                                             // the angle is the direction of projection
+        RaycastHit2D[] hit = Physics2D.BoxCastAll(gameObject.transform.position, new Vector2(width, 1), 0,                                           //<-- using brid(box)cast specify size of collider as first(width of area we want to project onto) and third is the angle. 
+                                               gameObject.transform.up,                                             // the angle is the direction of projection
                                                SpeedMagnitude + height);
 
         

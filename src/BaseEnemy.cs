@@ -330,7 +330,7 @@ public class BaseEnemy : Entity {
         // happens.
         if(bleedCount > 2)
         {
-            GameObject hitSpark = (GameObject)Instantiate(Util.player.HitSpark, new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, gameObject.transform.position.z), Quaternion.identity);
+            GameObject hitSpark = (GameObject)Instantiate(Util.player.HitSpark, gameObject.transform.position, Quaternion.identity);
             hitSpark.GetComponent<SpriteRenderer>().color = Color.red;
             healthChange(-5, 0);
             bleedCount = 0;

@@ -39,7 +39,7 @@ public class BasicKnight : BaseEnemy {
 				EnemyInheritence();
 				//If the player is within the nav mesh area of the enemy
 				if(myNavMeshArea.playerInside || rangedPull){
-					distance = Vector2.Distance((Vector2)Util.player.transform.position, (Vector2)gameObject.transform.position);
+					distance = Vector2.Distance(Util.player.transform.position, gameObject.transform.position);
 					distl = distance;
 					enemyTarget = Util.player.transform.position;
 					// Pursuit is only set when the player is outside the nav area, so the knight
@@ -47,7 +47,7 @@ public class BasicKnight : BaseEnemy {
 					inPursuit = false;
 				//If the player has left the nav mesh area, but the enemy was already aggroed
 				}else{
-					distance = Vector2.Distance(myNavMeshArea.playerLastSeenPos, (Vector2)gameObject.transform.position);
+					distance = Vector2.Distance(myNavMeshArea.playerLastSeenPos, gameObject.transform.position);
 					distl = distance;
 					enemyTarget = myNavMeshArea.playerLastSeenPos;
 					inPursuit = true;

@@ -163,7 +163,7 @@ public class BigBoss : BaseEnemy {
 						}
 						Quaternion FaceChange = Quaternion.LookRotation((new Vector3(this.transform.position.x, this.transform.position.z, this.transform.position.y) - new Vector3(enemyTarget.x, this.transform.position.z, enemyTarget.y)));
 						if(animScript.moving)
-							GraphicalParent.transform.rotation = Quaternion.RotateTowards(GraphicalParent.transform.rotation, (Quaternion.LookRotation((new Vector3(this.transform.position.x, this.transform.position.z, this.transform.position.y) - new Vector3(enemyTarget.x, this.transform.position.z, enemyTarget.y)))), 2);
+							GraphicalParent.transform.rotation = Quaternion.RotateTowards(GraphicalParent.transform.rotation, FaceChange, 2);
 						//Collision revision, does not allow movement against another collider
 						if(gameObject.transform.eulerAngles.z != 0){ 
 							movementDirection = Vector3CollisionCorrection(movementDirection, speed);
@@ -270,18 +270,16 @@ public class BigBoss : BaseEnemy {
 								// launched from frame 65 at the player's position at that moment.
 								if(!slammed && slamframetimer >= 60){
 									slammed = true;
-									Object rockObj = Instantiate(Rock, RockEmitter.transform.position, Quaternion.identity);
-									ThrownRock = (AOE_Projectile)rockObj;
+									ThrownRock = (AOE_Projectile)Instantiate(Rock, RockEmitter.transform.position, Quaternion.identity);
 								}else if(slamframetimer >= 65 && ThrownRock != null){
 									ThrownRock.setTarget(EnemyObject.transform.position);
 									ThrownRock.flight = true;
 									ThrownRock.parent = this;
 									ThrownRock.anim[0].SetBool("Spin", true);
-									Object rockShadow2 = Instantiate(rockShadow, RockShadowEmitter.transform.position, Quaternion.identity);
+									MovingShadow shadow = (MovingShadow)Instantiate(rockShadow, RockShadowEmitter.transform.position, Quaternion.identity);
 									ThrownRock.startingTime = Time.time;
-									MovingShadow rks = (MovingShadow)rockShadow2;
-									rks.parent = ThrownRock;
-									rks.target = ThrownRock.target;
+									shadow.parent = ThrownRock;
+									shadow.target = ThrownRock.target;
 									// Clearing ThrownRock makes the launch happen once per throw.
 									ThrownRock = null;
 								}
@@ -386,7 +384,7 @@ public class BigBoss : BaseEnemy {
 		if(DeathTrackingPref != null && !DeathTrackingPref.Equals(string.Empty)){
 			// Health is only cut when the latest death was to this boss, by name; the fifth cut
 			// comes after failureCount exceeds 2.
-			if(DeathTrackingPref.Equals(this.gameObject.name.ToString())){
+			if(DeathTrackingPref.Equals(this.gameObject.name)){
 				if(maxHealth > 5){
 					if(failureCount > 2){
 						// Integer division: a maxHealth of 23 becomes 4.

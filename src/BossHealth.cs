@@ -47,7 +47,7 @@ public class BossHealth : MonoBehaviour
         GUI.color = new Color(0, 0, 0, 0.75f);
         GUI.color = Color.black;
         // Draw background bar and then the health bar on top
-        GUI.DrawTexture(new Rect((int)(Screen.width/6), Screen.height - 2 * healthBarTexture.height, Screen.width / 1.5f, 32), healthBarTexture, ScaleMode.StretchToFill, true, 8);
+        GUI.DrawTexture(new Rect(Screen.width / 6, Screen.height - 2 * healthBarTexture.height, Screen.width / 1.5f, 32), healthBarTexture, ScaleMode.StretchToFill, true, 8);
         // Health Bar
         GUI.color = Color.red;
         // At zero health the red fill is skipped, leaving only the black background.
@@ -55,10 +55,10 @@ public class BossHealth : MonoBehaviour
         {
             // The fill is offset 3 pixels into the background and clamped to at least 1 pixel and
             // at most the full bar width.
-            GUI.DrawTexture(new Rect((int)(Screen.width / 6) + 3, 3 + Screen.height - 2 * healthBarTexture.height, Mathf.Clamp(healthBarLength, 1, Screen.width / 1.5f), 32 - offsety), fillTexture, ScaleMode.StretchToFill, true, 8);
+            GUI.DrawTexture(new Rect(Screen.width / 6 + 3, 3 + Screen.height - 2 * healthBarTexture.height, Mathf.Clamp(healthBarLength, 1, Screen.width / 1.5f), 32 - offsety), fillTexture, ScaleMode.StretchToFill, true, 8);
         }
 
-        GUI.DrawTexture(new Rect((int)(Screen.width / 6) - 40, Screen.height - 2 * healthBarTexture.height + 5, 40, 40), symbolTexture);
+        GUI.DrawTexture(new Rect(Screen.width / 6 - 40, Screen.height - 2 * healthBarTexture.height + 5, 40, 40), symbolTexture);
 
     }
 
@@ -114,7 +114,7 @@ public class BossHealth : MonoBehaviour
 
         // Length is full width divided by max/health; with a width of 1200, max 100 and health 25,
         // the ratio is 4 and the bar is 200 pixels.
-        healthBarLength = (Screen.width / 1.5f) / (1f) / (Mathf.Clamp((float)maxHitPoints / (float)pc.health, 0, (float)maxHitPoints));
+        healthBarLength = (Screen.width / 1.5f) / (Mathf.Clamp((float)maxHitPoints / pc.health, 0, maxHitPoints));
     }
 
     public Color adjustMood(int hitPoints)

@@ -52,7 +52,7 @@ public class Deprived:BaseEnemy{
 				
 			}else{
 				
-				distance = Vector2.Distance(myNavMeshArea.playerLastSeenPos,(Vector2)gameObject.transform.position);
+				distance = Vector2.Distance(myNavMeshArea.playerLastSeenPos,gameObject.transform.position);
 				enemyTarget = myNavMeshArea.playerLastSeenPos;
 				inPursuit = true;
 				

@@ -104,7 +104,7 @@ public class PlayerHealth : MonoBehaviour
         // Bar length is startBarSize divided by max/current, i.e. 255 * health / max; with 100 max
         // and 50 health the ratio is 2 and the bar is 127.5. At zero health the ratio is infinite
         // and the clamp caps it at maxHitPoints.
-        healthBarLength = startBarSize / 1f / Mathf.Clamp((float)maxHitPoints / (float)pc.health, 0, maxHitPoints);
+        healthBarLength = startBarSize / Mathf.Clamp((float)maxHitPoints / pc.health, 0, maxHitPoints);
     }
 
     public Color adjustMood(int hitPoints)

@@ -29,8 +29,8 @@ public class ShurikenBehavior : ProjectileBehavior
 
     private void FlyForward()
     {
-        RaycastHit2D[] hit = Physics2D.BoxCastAll((Vector2)gameObject.transform.position, new Vector2(width, 1), 0,                                           //<-- using brid(box)cast specify size of collider as first(width of area we want to project onto) and third is the angle. 
-                                               (Vector2)gameObject.transform.up,                                             // the angle is the direction of projection
+        RaycastHit2D[] hit = Physics2D.BoxCastAll(gameObject.transform.position, new Vector2(width, 1), 0,                                           //<-- using brid(box)cast specify size of collider as first(width of area we want to project onto) and third is the angle. 
+                                               gameObject.transform.up,                                             // the angle is the direction of projection
                                                SpeedMagnitude+height);
         
         foreach (RaycastHit2D a in hit)

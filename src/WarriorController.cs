@@ -1152,8 +1152,6 @@ public class WarriorController : PlayerController {
       other.gameObject.SendMessage("DestroyParent");
     }
     else {
-      GameObject enemy = other.gameObject;
-      
       Sound.playEffect(SoundEffect.GRUNT_WARRIOR);
       // Projectile hits apply -1 through healthChange and credit the shooter, not the projectile.
       healthChange(-1, 0, other.firedFrom.gameObject);
@@ -1183,8 +1181,6 @@ public class WarriorController : PlayerController {
       other.gameObject.SendMessage("DestroyParent");
     }
     else {
-      GameObject enemy = other.gameObject;
-      
       Sound.playEffect(SoundEffect.GRUNT_WARRIOR);
       healthChange(-1, 0, other.firedFrom.gameObject);
       hitStun = true;
@@ -1213,8 +1209,6 @@ public class WarriorController : PlayerController {
       other.gameObject.SendMessage("DestroyParent");
     }
     else {
-      GameObject enemy = other.gameObject;
-      
       Sound.playEffect(SoundEffect.GRUNT_WARRIOR);
       healthChange(-1, 0, other.firedFrom.gameObject);
       hitStun = true;
@@ -1243,8 +1237,6 @@ public class WarriorController : PlayerController {
       other.gameObject.SendMessage("DestroyParent");
     }
     else {
-      GameObject enemy = other.gameObject;
-
       Sound.playEffect(SoundEffect.GRUNT_WARRIOR);
       healthChange(-1, 0, other.firedFrom.gameObject);
       hitStun = true;

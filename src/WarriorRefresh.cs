@@ -143,17 +143,17 @@ public class WarriorRefresh : MonoBehaviour
 		if ( barIndex == 1 ) 
 		{
 			// Timers map to a fraction of full length: a sword timer of 60 of 120 gives 127.5.
-			float percent = (float)wc.swordSkillTimer/(float)120;
+			float percent = wc.swordSkillTimer / 120f;
 			barLength1 = originalBarLength*percent;
 		}
 		else if ( barIndex == 2 ) 
 		{
-			float percent = (float)wc.shieldSkillTimer/(float)40;
+			float percent = wc.shieldSkillTimer / 40f;
 			barLength2 = originalBarLength*percent;
 		}
 		else if ( barIndex == 3 )
 		{
-			float percent = (float)wc.arrowTimer/(float)90;
+			float percent = wc.arrowTimer / 90f;
 			barLength3 = originalBarLength*percent;
 		}
 	}

@@ -133,7 +133,7 @@ namespace Assets.YomiAssets.Scripts.Data
 			if (player2WeaponPref != null)
 			{
 				WeaponPreference.add(player2WeaponPref.getValue(), player2WeaponPref.getData());
-				float ratio = ((float)player2WeaponPref.getData() / (float)player1WeaponPref.getData());
+				float ratio = ((float)player2WeaponPref.getData() / player1WeaponPref.getData());
 				if (ratio > 0.5f)
 				{
 					newestDesignation = "balanced";
