@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 3, PlayerController through the warrior: hits, death and respawn, doors.
+/// PlayerController through the warrior: hits, death and respawn, doors.
 /// </summary>
 public class PlayerTests : GameTest
 {

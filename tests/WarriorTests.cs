@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 4, the warrior, on a small scene: walking, the sword's charges, the shield, the arrow and the bars.
+/// The warrior on a small scene: walking, the sword's charges, the shield, the arrow and the bars.
 /// </summary>
 public class WarriorTests : GameTest
 {

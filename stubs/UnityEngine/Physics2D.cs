@@ -10,7 +10,7 @@ namespace UnityEngine
         public bool isTrigger;
 
         internal virtual bool Live { get { return enabled && !destroyed && gameObject.activeInHierarchy && !gameObject.isPrefab && !gameObject.destroyed; } }
-        internal virtual void Bounds(out Vector2 min, out Vector2 max) { min = max = (Vector2)transform.position; }
+        internal virtual void Bounds(out Vector2 min, out Vector2 max) { min = max = transform.position; }
     }
 
     public class BoxCollider2D : Collider2D
