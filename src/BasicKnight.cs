@@ -154,19 +154,19 @@ public class BasicKnight : BaseEnemy {
 							// duration.
 							foreach(Collider2D other in attackAreaCheck){
 								if(other.gameObject.tag.Equals("Player")){
-									PlayerHitboxHandler enemyFaceCheck = other.GetComponent<PlayerHitboxHandler>();
+									PlayerHitboxHandler playerHitbox = other.GetComponent<PlayerHitboxHandler>();
 									Vector2 direction = (gameObject.transform.position - other.gameObject.transform.position).normalized;
 									// The 0.71 threshold is about cos 45 degrees, splitting
 									// directions into four sectors with x checked before y; a
 									// direction on the exact diagonal may match none.
 									if(direction.x < -0.71){
-										enemyFaceCheck.parent.OnEnemyWeaponCollisionEnterWest(this, damage);
+										playerHitbox.parent.OnEnemyWeaponCollisionEnterWest(this, damage);
 									}else if(direction.x > 0.71){
-										enemyFaceCheck.parent.OnEnemyWeaponCollisionEnterEast(this, damage);
+										playerHitbox.parent.OnEnemyWeaponCollisionEnterEast(this, damage);
 									}else if(direction.y < -0.71){
-										enemyFaceCheck.parent.OnEnemyWeaponCollisionEnterSouth(this, damage);
+										playerHitbox.parent.OnEnemyWeaponCollisionEnterSouth(this, damage);
 									}else if(direction.y > 0.71){
-										enemyFaceCheck.parent.OnEnemyWeaponCollisionEnterNorth(this, damage);
+										playerHitbox.parent.OnEnemyWeaponCollisionEnterNorth(this, damage);
 									}
 								}
 							}

@@ -151,19 +151,19 @@ public class Deprived:BaseEnemy{
 						//Damage all "Player" objects
 						foreach(Collider2D c in allColliders){
 							if(c.gameObject.tag.Equals("Player")){
-								PlayerHitboxHandler phw = c.GetComponent<PlayerHitboxHandler>();
+								PlayerHitboxHandler playerHitbox = c.GetComponent<PlayerHitboxHandler>();
 								//Determine hit direction on target
 								Vector2 direction = new Vector2((gameObject.transform.position-c.gameObject.transform.position).normalized.x,(gameObject.transform.position-c.gameObject.transform.position).normalized.y);
 								// 0.71 is roughly cos 45°, splitting the unit circle into four
 								// quadrants; the direction points from the player to this enemy.
 								if(direction.x < -0.71f){
-									phw.parent.OnEnemyWeaponCollisionEnterWest(this,damage);
+									playerHitbox.parent.OnEnemyWeaponCollisionEnterWest(this,damage);
 								}else if(direction.x > 0.71f){
-									phw.parent.OnEnemyWeaponCollisionEnterEast(this,damage);
+									playerHitbox.parent.OnEnemyWeaponCollisionEnterEast(this,damage);
 								}else if(direction.y < -0.71f){
-									phw.parent.OnEnemyWeaponCollisionEnterSouth(this,damage);
+									playerHitbox.parent.OnEnemyWeaponCollisionEnterSouth(this,damage);
 								}else if(direction.y > 0.71f){
-									phw.parent.OnEnemyWeaponCollisionEnterNorth(this,damage);
+									playerHitbox.parent.OnEnemyWeaponCollisionEnterNorth(this,damage);
 								}
 								
 								

@@ -97,7 +97,7 @@ public enum SoundEffect
     FOOTSTEP_DASH_SHORT
 }
 
-#region Dir Struct
+#region RandomMoveCoordinates
 
 public enum RandomMoveCoordinates
 {

@@ -81,7 +81,7 @@ public class NinjaRefresh : MonoBehaviour
         GUI.color = new Color(0, 0, 0, 0.75f);  
 
         // Dark backdrop behind all three bars, widened by one icon width to hold the icons.
-        GUI.DrawTexture(new Rect(barx -swordIcon.width/6f - 5, bary + 30, 255 + swordIcon.width/6f, 65), blankTexture);
+        GUI.DrawTexture(new Rect(barx -swordIcon.width/6f - 5, bary + 30, originalBarLength + swordIcon.width/6f, 65), blankTexture);
 
         if (barLength1 > 1)
         {

@@ -90,8 +90,7 @@ public class Util : MonoBehaviour
     public ProjectileBehavior FireProjectile<T>(T t, Vector3 pos, float angle) where T : ProjectileBehavior
     {
         var rotation = Quaternion.AngleAxis(angle, Vector3.forward);
-        var projectile = (ProjectileBehavior)Instantiate(t, pos, rotation);
-        return projectile;
+        return (ProjectileBehavior)Instantiate(t, pos, rotation);
     }
 
     /// <summary>
@@ -107,9 +106,9 @@ public class Util : MonoBehaviour
     {
         // Casting to T keeps the caller's subclass until the return widens it to
         // ProjectileBehavior.
-        var s = (T)Instantiate(t, pos, rot);
-        s.speed = speed;
-        return s;
+        var projectile = (T)Instantiate(t, pos, rot);
+        projectile.speed = speed;
+        return projectile;
     }
 
     /// <summary>
@@ -122,8 +121,7 @@ public class Util : MonoBehaviour
     /// <returns></returns>
     public ProjectileBehavior FireProjectileFromEmitter<T>(T t, Vector3 pos, Quaternion rot) where T : ProjectileBehavior
     {
-        var s = (T)Instantiate(t, pos, rot);
-        return s;
+        return (T)Instantiate(t, pos, rot);
     }
 
     /// <summary>

@@ -82,7 +82,7 @@ public class WarriorRefresh : MonoBehaviour
 		InitStyles();
 		GUI.color = new Color(0,0,0,0.75f);
 		// Backdrop covers the icon column plus the 255-wide bar area for all three rows.
-		GUI.DrawTexture(new Rect(barx-swordIcon.width/6f-5, bary + 30, 255+swordIcon.width/6f, 60), blankTexture);
+		GUI.DrawTexture(new Rect(barx-swordIcon.width/6f-5, bary + 30, originalBarLength+swordIcon.width/6f, 60), blankTexture);
 		// Sword and arrow rows, icons included, are drawn only while their bar is above 1.
 		if (barLength1-1 > 0) 
 		{

@@ -165,8 +165,6 @@ public class XMLReader : Util {
                 //retrieve the save files
                 XmlNodeList childList = node.ChildNodes;
 
-                Dictionary<string, string> thisSavedFile = new Dictionary<string, string>();
-
                 foreach (XmlNode childNode in childList) {
                     //parse out data
                     if (childNode.Name.Equals("data")) {
