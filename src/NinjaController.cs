@@ -1341,11 +1341,10 @@ public class NinjaController : PlayerController
 		{
 			if(shadowActive)
 			{
-				BaseEnemy enemyPointer = other;
-				enemyPointer.ShadowStrike();
+				other.ShadowStrike();
 				// The teleport happens before shadowActive is cleared. A second hit on the same
 				// frame is then handled by the invincibility branch instead of countering again.
-				gameObject.transform.position = enemyPointer.gameObject.transform.position;
+				gameObject.transform.position = other.gameObject.transform.position;
 				shadowActive = false;
 				shadowInvincible = true;
 				Entity.dataCollector.DefensiveAccuracy.add("successfulparry");
@@ -1382,9 +1381,8 @@ public class NinjaController : PlayerController
 		{
 			if(shadowActive)
 			{
-				BaseEnemy enemyPointer = other;
-				enemyPointer.ShadowStrike();
-				gameObject.transform.position = enemyPointer.gameObject.transform.position;
+				other.ShadowStrike();
+				gameObject.transform.position = other.gameObject.transform.position;
 				shadowActive = false;
 				shadowInvincible = true;
 				Entity.dataCollector.DefensiveAccuracy.add("successfulparry");
@@ -1418,9 +1416,8 @@ public class NinjaController : PlayerController
 		{
 			if(shadowActive)
 			{
-				BaseEnemy enemyPointer = other;
-				enemyPointer.ShadowStrike();
-				gameObject.transform.position = enemyPointer.gameObject.transform.position;
+				other.ShadowStrike();
+				gameObject.transform.position = other.gameObject.transform.position;
 				shadowActive = false;
 				shadowInvincible = true;
 				Entity.dataCollector.DefensiveAccuracy.add("successfulparry");
@@ -1454,9 +1451,8 @@ public class NinjaController : PlayerController
 		{
 			if(shadowActive)
 			{
-				BaseEnemy enemyPointer = other;
-				enemyPointer.ShadowStrike();
-				gameObject.transform.position = enemyPointer.gameObject.transform.position;
+				other.ShadowStrike();
+				gameObject.transform.position = other.gameObject.transform.position;
 				shadowActive = false;
 				shadowInvincible = true;
 				Entity.dataCollector.DefensiveAccuracy.add("successfulparry");
